@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public class StoreKitEventListener : MonoBehaviour
+{
+	public StoreKitEventListener()
+	{}
+}

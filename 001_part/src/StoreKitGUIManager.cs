@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public class StoreKitGUIManager : MonoBehaviour
+{
+	public StoreKitGUIManager()
+	{}
+}
