@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine: immediate-mode GUI (GUI.Button answers the host's clicks by label; layout does nothing).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		internal static HashSet<string> s_clicks = new HashSet<string>();
+		/// True when the host clicked the button with this label for this frame.
+		public static bool Button(Rect position, string text) { return text != null && s_clicks.Contains(text); }
+	}
+
+	public sealed class GUILayoutOption { }
+
+	public static class GUILayout
+	{
+		public static void BeginArea(Rect screenRect) { }
+		public static void EndArea() { }
+		public static void BeginHorizontal(params GUILayoutOption[] options) { }
+		public static void EndHorizontal() { }
+		public static void Box(string text, params GUILayoutOption[] options) { }
+		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
+	}
+}

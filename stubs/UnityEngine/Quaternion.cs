@@ -1,0 +1,172 @@
+// Stand-in for the Unity engine: rotation quaternion value type (Unity's Z, X, Y Euler order, degrees).
+using System;
+
+namespace UnityEngine
+{
+	public struct Quaternion
+	{
+		public float x, y, z, w;
+
+		internal Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+
+		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		{
+			axis = axis.normalized;
+			float h = angle * Mathf.Deg2Rad * 0.5f, s = (float)Math.Sin(h);
+			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(h));
+		}
+
+		// Applied as: around Z, then X, then Y.
+		public static Quaternion Euler(float x, float y, float z)
+		{
+			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+		}
+
+		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+
+		public Vector3 eulerAngles
+		{
+			get
+			{
+				Vector3 f = this * Vector3.forward, u = this * Vector3.up, r = this * Vector3.right;
+				float ex = (float)Math.Asin(Mathf.Clamp(-f.y, -1f, 1f));
+				float ey, ez;
+				if (Math.Abs(f.y) < 0.9999f)
+				{
+					ey = (float)Math.Atan2(f.x, f.z);
+					ez = (float)Math.Atan2(r.y, u.y);
+				}
+				else
+				{
+					ey = (float)Math.Atan2(-r.z, r.x);
+					ez = 0f;
+				}
+				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
+			}
+		}
+
+		static float Wrap(float a) { return Mathf.Repeat(a, 360f); }
+
+		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
+
+		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+		{
+			Vector3 f = forward.normalized;
+			if (f.sqrMagnitude < 1e-10f)
+				return identity;
+			Vector3 r = Vector3.Cross(upwards, f);
+			if (r.sqrMagnitude < 1e-10f)
+				return FromToRotation(Vector3.forward, f);
+			r = r.normalized;
+			Vector3 u = Vector3.Cross(f, r);
+			return FromBasis(r, u, f);
+		}
+
+		// Rotation whose columns are the given orthonormal right/up/forward axes.
+		static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
+		{
+			float m00 = r.x, m01 = u.x, m02 = f.x, m10 = r.y, m11 = u.y, m12 = f.y, m20 = r.z, m21 = u.z, m22 = f.z;
+			float tr = m00 + m11 + m22;
+			Quaternion q;
+			if (tr > 0f)
+			{
+				float s = (float)Math.Sqrt(tr + 1f) * 2f;
+				q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
+			}
+			else if (m00 > m11 && m00 > m22)
+			{
+				float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
+				q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
+			}
+			else if (m11 > m22)
+			{
+				float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
+				q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
+			}
+			else
+			{
+				float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
+				q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
+			}
+			return Normalize(q);
+		}
+
+		public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+		{
+			Vector3 a = from.normalized, b = to.normalized;
+			float d = Vector3.Dot(a, b);
+			if (d < -0.999999f)
+			{
+				Vector3 axis = Vector3.Cross(Vector3.right, a);
+				if (axis.sqrMagnitude < 1e-6f)
+					axis = Vector3.Cross(Vector3.up, a);
+				return AngleAxis(180f, axis);
+			}
+			Vector3 c = Vector3.Cross(a, b);
+			return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
+		}
+
+		public static Quaternion Inverse(Quaternion q)
+		{
+			float n = Dot(q, q);
+			return n > 0f ? new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n) : identity;
+		}
+
+		internal static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+
+		static Quaternion Normalize(Quaternion q)
+		{
+			float n = (float)Math.Sqrt(Dot(q, q));
+			return n > 1e-8f ? new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n) : identity;
+		}
+
+		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			if (Dot(a, b) < 0f)
+				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
+		}
+
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			float d = Dot(a, b);
+			if (d < 0f)
+			{
+				b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+				d = -d;
+			}
+			if (d > 0.9995f)
+				return Lerp(a, b, t);
+			float th = (float)Math.Acos(d), s = (float)Math.Sin(th);
+			float wa = (float)Math.Sin((1f - t) * th) / s, wb = (float)Math.Sin(t * th) / s;
+			return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
+		}
+
+		public static Quaternion operator *(Quaternion a, Quaternion b)
+		{
+			return new Quaternion(
+				a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+				a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+		}
+
+		public static Vector3 operator *(Quaternion q, Vector3 v)
+		{
+			Vector3 u = new Vector3(q.x, q.y, q.z);
+			Vector3 t = Vector3.Cross(u, v) * 2f;
+			return v + t * q.w + Vector3.Cross(u, t);
+		}
+
+		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
+		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
+
+		public override bool Equals(object o) { return o is Quaternion && this == (Quaternion)o; }
+		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
+		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+	}
+}

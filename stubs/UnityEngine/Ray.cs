@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: ray value type (origin and unit direction).
+namespace UnityEngine
+{
+	public struct Ray
+	{
+		Vector3 m_Origin, m_Direction;
+
+		public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+
+		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
+		internal Vector3 GetDirection() { return m_Direction; }
+		internal Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
+	}
+}
