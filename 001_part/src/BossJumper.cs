@@ -108,7 +108,7 @@ public class BossJumper : BasicEnemy
 
 	public override void onGameInit(GameBehaviour.InitLevel level)
 	{
-		if (level != GameBehaviour.InitLevel.BEGINNING)
+		if (level != GameBehaviour.InitLevel.ZERO)
 		{
 			return;
 		}

@@ -67,7 +67,7 @@ public class BossLichKing : BasicEnemy
 
 	public override void onGameInit(GameBehaviour.InitLevel level)
 	{
-		if (level != GameBehaviour.InitLevel.BEGINNING)
+		if (level != GameBehaviour.InitLevel.ZERO)
 		{
 			return;
 		}

@@ -63,7 +63,7 @@ public class BossRockGolem : BasicEnemy
 
 	public override void onGameInit(GameBehaviour.InitLevel level)
 	{
-		if (level != GameBehaviour.InitLevel.BEGINNING)
+		if (level != GameBehaviour.InitLevel.ZERO)
 		{
 			return;
 		}

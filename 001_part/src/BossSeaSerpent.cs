@@ -58,7 +58,7 @@ public class BossSeaSerpent : BasicEnemy
 
 	public override void onGameInit(GameBehaviour.InitLevel level)
 	{
-		if (level != GameBehaviour.InitLevel.BEGINNING)
+		if (level != GameBehaviour.InitLevel.ZERO)
 		{
 			return;
 		}

@@ -94,7 +94,7 @@ public class BossSpider : BasicEnemy
 
 	public override void onGameInit(GameBehaviour.InitLevel level)
 	{
-		if (level != GameBehaviour.InitLevel.BEGINNING)
+		if (level != GameBehaviour.InitLevel.ZERO)
 		{
 			return;
 		}

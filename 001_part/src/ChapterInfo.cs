@@ -10,7 +10,7 @@ public class ChapterInfo
 	public List<SceneInfo> listSceneInfo;	// must be completed to finish the chapter
 	protected string varKey;
 	
-	public ChapterInfo( string title, string introLevel )
+	public ChapterInfo( string title, string introLevel = null )
 	{
 		this.title = title;
 		this.introLevel = introLevel;

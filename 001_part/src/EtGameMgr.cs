@@ -169,7 +169,7 @@ public class EtGameMgr : GameMgr
 	public void sendStatusReady() 
 	{ 
 		Time.timeScale = 0; 
-		GameConfig.instance.sendStatus(MsgTypeStatus.READY); 
+		GameConfig.instance.sendStatus(GameMsgUtil.STATUS_READY); 
 	} 
 	 
 	private void updateNetwork() 

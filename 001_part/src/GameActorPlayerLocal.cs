@@ -400,7 +400,7 @@ public class GameActorPlayerLocal : GameActorPlayer {
         updateFrame = true;
         gameModel.stopAnimation(GameModel.ANIM_DIE);
         // Only standard mode moves the player back to the respawn point.
-        if (EtGameMgr.gameMode == EtGameMgr.GameMode.STANDARD) {
+        if (!isSurvivalMode) {
             myTransform.position = EtGameMgr.getInstance().respawnPos;
         }
     }

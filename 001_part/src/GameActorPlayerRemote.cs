@@ -26,7 +26,7 @@ public class GameActorPlayerRemote : GameActorPlayer
 	// Use this for initialization
 	public override void onGameInit(GameBehaviour.InitLevel initLevel)
 	{
-		if (initLevel == GameBehaviour.InitLevel.ADD_SELECT) {
+		if (initLevel == GameBehaviour.InitLevel.ZERO) {
 			// ----------------- ADD_SELECT ----------------------
 			timerMove = new ActionTimer (this, 0.3f);
 			timerAttack = new ActionTimer (this, 1.0f);

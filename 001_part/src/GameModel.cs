@@ -61,6 +61,7 @@ public class GameModel : ActorModel
 	// Derived classes should call into this
 	public virtual void init(GameActor actor)
 	{
+		init();
 		if (skinnedMesh == null) {
 			skinnedMesh = (SkinnedMeshRenderer)GetComponentInChildren (typeof(SkinnedMeshRenderer));
 		}

@@ -274,7 +274,7 @@ public class SimpleGUI : MonoBehaviour
 	
 	
 	// Adds element to GUI elements list
-	public void addElement( SimpleGUIElement elem, bool receiveEvents )
+	public void addElement( SimpleGUIElement elem, bool receiveEvents = true )
 	{
 		if ( elem.guiLayer > -1 )
 		{

@@ -3,6 +3,7 @@ using UnityEngine;
 public class SoundPoolCombatSource : MonoBehaviour {
 	
     public enum PoolId {
+        NONE = -1,
         HUMAN = 0,
         ELF,
         GOBLIN,

@@ -3,6 +3,7 @@ using UnityEngine;
 public class SoundPoolCombatTarget : MonoBehaviour {
 
 	public enum PoolId {
+        NONE = -1,
         ARMORED = 0,
         FLESH,
         SCALED,
