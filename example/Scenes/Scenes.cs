@@ -1,0 +1,18 @@
+// Registers every scene and resource the example builds; the example and the tests start from here.
+using UnityEngine;
+
+namespace Example
+{
+	public static class Scenes
+	{
+		/// The scene the player loads first.
+		public const string First = LogoScene.Name;
+
+		public static void RegisterAll()
+		{
+			SceneKit.RegisterTextStyles();
+			EngineHost.RegisterScene(LogoScene.Name, LogoScene.Build);
+			EngineHost.RegisterScene(MainMenuScene.Name, MainMenuScene.Build);
+		}
+	}
+}

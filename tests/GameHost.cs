@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using Example;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game from the example's scenes in a fresh engine, as a player start would, and drives it
+/// through the example's own commands. Log holds what Debug.Log/print wrote since the last Start.
+/// </summary>
+static class GameHost {
+	public static StringWriter Log = new StringWriter();
+
+	public static string NewDataFolder() {
+		return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	}
+
+	/// <summary>Reset, data folder, every scene registered, the first scene loaded; no frame run yet.</summary>
+	public static void Start(string dataFolder, bool editor = false) {
+		EngineHost.Reset();
+		EngineHost.DataFolder = dataFolder;
+		EngineHost.IsEditor = editor;
+		Log = new StringWriter();
+		Console.SetOut(Log);
+		Scenes.RegisterAll();
+		EngineHost.LoadFirstScene(Scenes.First);
+	}
+
+	public static void Wait(float seconds) { Program.Wait(seconds); }
+
+	public static void Tap(string name) {
+		if (Program.ScreenCentre(name) == null) throw new InvalidOperationException("no GUI element named " + name);
+		Program.Tap(name);
+	}
+
+	/// <summary>True when a top-level GUI element with this tag is shown.</summary>
+	public static bool Shown(string tag) {
+		foreach (SimpleGUIElement e in (SimpleGUIElement[])UnityEngine.Object.FindObjectsOfType(typeof(SimpleGUIElement)))
+			if (e.isEnabled && e.tag == tag && e.getParent() == null) return true;
+		return false;
+	}
+}
