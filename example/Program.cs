@@ -49,6 +49,7 @@ namespace Example
 				case "show": Show(Console.Out); break;
 				case "tap": Tap(arg); break;
 				case "click": EngineHost.ClickButton(arg); Step(); break;
+				case "pause": case "resume": EngineHost.ApplicationPause(w[0].ToLowerInvariant() == "pause"); Step(); break;
 				case "key":
 					KeyCode key;
 					if (!Enum.TryParse(arg, true, out key)) { Console.WriteLine("unknown key: " + arg); break; }
@@ -60,7 +61,7 @@ namespace Example
 					if (xy.Length != 2) { Console.WriteLine("usage: " + w[0] + " X Y"); break; }
 					Touch(w[0] == "down" ? TouchPhase.Began : w[0] == "move" ? TouchPhase.Moved : TouchPhase.Ended, new Vector2(Num(xy[0]), Num(xy[1])));
 					break;
-				default: Console.WriteLine("commands: tap NAME | down X Y | move X Y | up X Y | key KEYCODE | click LABEL | wait SECONDS | show | quit"); break;
+				default: Console.WriteLine("commands: tap NAME | down X Y | move X Y | up X Y | key KEYCODE | click LABEL | pause | resume | wait SECONDS | show | quit"); break;
 			}
 			return true;
 		}
@@ -134,6 +135,7 @@ namespace Example
 				o.WriteLine(new string(' ', 2 + 2 * depth) + e.name + " (" + e.GetType().Name + (depth == 0 ? ", " + e.tag : "") + ")"
 					+ (t != null ? " \"" + t.text + "\"" : ""));
 			}
+			foreach (string box in EngineHost.GuiBoxes) o.WriteLine("  GUI box \"" + box + "\"");
 		}
 
 		/// As the player quits: OnApplicationQuit to every active object.

@@ -67,6 +67,7 @@ public class BtnGameOption : SimpleButton
             btnHandler.onEvent(this);
         }
 		GameVarMgr.cycleOptionVar(gameVarKey);
+		setLabelText(GameVarMgr.getOptionDesc(gameVarKey));
 
         return true;
     }

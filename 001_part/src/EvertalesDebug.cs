@@ -20,7 +20,7 @@ public class EvertalesDebug : MonoBehaviour {
 			GUILayout.BeginHorizontal();
 			
 			Time.timeScale = GUILayout.HorizontalSlider(Time.timeScale,0.0f,1.0f);
-			GUILayout.Box("TimeScale: " + Time.timeScale.ToString("{0.00}"));
+			GUILayout.Box("TimeScale: " + Time.timeScale.ToString("0.00"));
 				
 			GUILayout.EndHorizontal();
 		GUILayout.EndArea();

@@ -62,6 +62,14 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down) { if (down) s_nextKeys.Add(key); else s_nextKeys.Remove(key); }
 		/// GUI.Button(rect, label) answers true during the next frame.
 		public static void ClickButton(string label) { s_nextClicks.Add(label); }
+		/// The texts of the boxes OnGUI drew in the last frame.
+		public static string[] GuiBoxes { get { return GUI.s_boxes.ToArray(); } }
+		/// OnApplicationPause(paused) to every active object, as the player sends when the app goes to the background or comes back.
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (GameObject g in s_scene.ToArray())
+				if (g.m_active && !g.m_destroyed) g.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
+		}
 
 		// ---- scenes and resources ----
 		public static void RegisterScene(string name, Action build)
@@ -142,7 +150,7 @@ namespace UnityEngine
 			Time.s_timeScale = 1f; Time.s_fixedDeltaTime = 0.02f;
 			s_nextTouches.Clear(); s_nextKeys.Clear(); s_nextMouse = new bool[3]; s_nextClicks.Clear();
 			Input.s_touches.Clear(); Input.s_keys.Clear(); Input.s_keysBefore.Clear(); Input.s_mouse = new bool[3]; Input.s_mouseBefore = new bool[3];
-			Input.mousePosition = Vector3.zero; GUI.s_clicks.Clear();
+			Input.mousePosition = Vector3.zero; GUI.s_clicks.Clear(); GUI.s_boxes.Clear();
 			Application.s_isEditor = false; Application.s_platform = RuntimePlatform.IPhonePlayer; Application.s_loadedLevelName = "";
 			SetScreenSize(960, 640);
 			PlayerPrefs.Forget();
@@ -186,6 +194,7 @@ namespace UnityEngine
 					foreach (Component c in g.m_comps.ToArray())
 						if (!c.m_destroyed) Guard(() => c.OnEngineFrame(delta));
 			SendAll("LateUpdate");
+			GUI.s_boxes.Clear();
 			SendAll("OnGUI");
 
 			foreach (KeyValuePair<Object, float> d in s_pendingDestroy.ToArray())
