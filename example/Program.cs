@@ -126,6 +126,7 @@ namespace Example
 		public static void Show(TextWriter o)
 		{
 			o.WriteLine("scene: " + Application.loadedLevelName);
+			if (Time.timeScale != 1f) o.WriteLine("time scale: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
 			foreach (SimpleGUIElement e in (SimpleGUIElement[])UnityEngine.Object.FindObjectsOfType(typeof(SimpleGUIElement)))
 			{
 				if (!e.isEnabled) continue;
