@@ -19,6 +19,7 @@ static class GameHost {
 		EngineHost.Reset();
 		EngineHost.DataFolder = dataFolder;
 		EngineHost.IsEditor = editor;
+		InputHandler.useTouches = true; // static in game code: as a fresh player starts (the editor's GUI turns it off)
 		Log = new StringWriter();
 		Console.SetOut(Log);
 		Scenes.RegisterAll();
