@@ -38,6 +38,7 @@ namespace Example
 
 			SimpleGUIContainer waiting = SceneKit.Group("GuiBookWaiting", false);
 			SceneKit.Text(waiting.transform, "TxtBookWaiting", "Tap the book", 0f, 0.35f, waiting.tag, false);
+			MainMenuBook.Build();
 		}
 
 		/// GameConfig with the components createDebugGame also adds, and the status text (tag GuiStatus) it writes.

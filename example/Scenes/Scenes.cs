@@ -13,6 +13,9 @@ namespace Example
 			SceneKit.RegisterTextStyles();
 			EngineHost.RegisterScene(LogoScene.Name, LogoScene.Build);
 			EngineHost.RegisterScene(MainMenuScene.Name, MainMenuScene.Build);
+			EngineHost.RegisterScene(IntroScene.Name, IntroScene.Build);
+			ShopScene.Register();
+			LevelPlaceholder.Register();
 		}
 	}
 }
