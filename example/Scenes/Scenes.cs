@@ -14,6 +14,9 @@ namespace Example
 			EngineHost.RegisterScene(LogoScene.Name, LogoScene.Build);
 			EngineHost.RegisterScene(MainMenuScene.Name, MainMenuScene.Build);
 			EngineHost.RegisterScene(ButtonsScene.Name, ButtonsScene.Build);
+			EngineHost.RegisterScene(IntroScene.Name, IntroScene.Build);
+			ShopScene.Register();
+			LevelPlaceholder.Register();
 		}
 	}
 }
