@@ -57,7 +57,7 @@ public class GameTriggerWorldGrab : MonoBehaviour {
 		}
 		
 		// Gravity and the grabbed object are restored only after the player leaves the grab state.
-		player.gravity = -32;
+		player.gravity = CharacterInfo.dictCharacterInfo[GameConfig.instance.character].gravity;
 		player.grabbedForceObject = null;
 	}
 }

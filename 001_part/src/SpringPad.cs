@@ -59,8 +59,8 @@ public class SpringPad : MonoBehaviour {
 		
 		// Launches the player only after the pad has been fully pressed.
 		if (player.jumpBonus != 0.0f) {
-			player.jumpBonus = 0.0f;
 			player.startJump();
+			player.jumpBonus = 0.0f;
 		}
 		
 		

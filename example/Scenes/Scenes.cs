@@ -13,6 +13,7 @@ namespace Example
 			SceneKit.RegisterTextStyles();
 			EngineHost.RegisterScene(LogoScene.Name, LogoScene.Build);
 			EngineHost.RegisterScene(MainMenuScene.Name, MainMenuScene.Build);
+			LevelScene.Register();
 		}
 	}
 }

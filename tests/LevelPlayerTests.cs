@@ -1,0 +1,191 @@
+using System;
+using Example;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// JOBS.md 16-20 and 26: the player in the example's level layout, reached from the menu (single player, new,
+/// slot 1, as the game puts GameConfig in PLAY) and BtnPlay's call GameConfig.playChapter, driven by touches,
+/// keys and time. The layout's course (LevelScene.Course) holds what the player meets.
+/// </summary>
+[Collection("Engine")]
+public class LevelPlayerTests {
+	static GameActorPlayerLocal player;
+
+	static GameActorPlayerLocal StartLevel(string character = "Warrior", Action beforePlay = null) {
+		GameHost.Start(GameHost.NewDataFolder());
+		GameHost.Wait(0.5f);
+		GameHost.Tap("BtnSinglePlayer");
+		GameHost.Tap("BtnNew");
+		GameHost.Tap("BtnSlot1");
+		GameHost.Wait(1.2f);
+		GameConfig.instance.character = character;
+		if (beforePlay != null) beforePlay();
+		GameConfig.instance.playChapter();
+		GameHost.Wait(1.2f);
+		player = (GameActorPlayerLocal)UnityEngine.Object.FindObjectOfType(typeof(GameActorPlayerLocal));
+		return player;
+	}
+
+	static void Touch(TouchPhase phase, float x, float y) { Program.Touch(phase, new Vector2(x, y)); }
+
+	/// <summary>Drags from (x, y) by (dx, dy) in five moves; the finger stays down unless release.</summary>
+	static void Drag(float x, float y, float dx, float dy, bool release = true) {
+		Touch(TouchPhase.Began, x, y);
+		for (int i = 1; i <= 5; i++) Touch(TouchPhase.Moved, x + dx * i / 5, y + dy * i / 5);
+		if (release) Touch(TouchPhase.Ended, x + dx, y + dy);
+	}
+
+	static void Put(Vector3 pos) { player.transform.position = pos; GameHost.Wait(0.2f); }
+	static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
+	static bool Has(string text) { return GameHost.Log.ToString().Contains(text); }
+	static string Weapon() { return player.getCurrentWeapon().name; }
+
+	/// <summary>A standing NPC with a claw, made as a level would hold it.</summary>
+	static GameActorNpc Dummy(Vector3 pos, int health = 100) {
+		GameObject go = new GameObject("Dummy");
+		go.layer = EtGameMgr.LAYER_ENEMY;
+		go.transform.position = pos;
+		go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
+		new GameObject("Claw", typeof(ActorWeaponMelee)).transform.parent = go.transform;
+		GameActorNpc npc = go.AddComponent<GameActorNpc>();
+		npc.prefabModel = LevelScene.Model<GameModelNpc>("Goblin", "goblin");
+		npc.maxHealth = health;
+		npc.combatSourcePoolId = SoundPoolCombatSource.PoolId.GOBLIN;
+		npc.combatTargetPoolId = SoundPoolCombatTarget.PoolId.FLESH;
+		npc.itemDrops = new GameObject[0];
+		GameHost.Wait(0.1f);
+		return npc;
+	}
+
+	// ---- 16 level start ----
+	[Fact]
+	public void LevelStartMakesTheWarriorAtTheStartWithGameGui() {
+		StartLevel();
+		Assert.Equal("Tavern", Application.loadedLevelName);
+		Assert.Equal("Player", player.name);
+		Assert.Equal(At("PlayerStart").x, player.transform.position.x, 2);
+		Assert.True(player.getCharacterController().isGrounded);
+		Assert.StartsWith("Warrior", player.gameModel.transform.parent == player.transform ? player.gameModel.name : "");
+		Assert.Equal("mount3", player.getCurrentWeapon().transform.parent.name);
+		Assert.Equal("medium-sword1(Clone)", Weapon());
+		Assert.Equal(100, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
+		Assert.Same(player, EtGameMgr.getInstance().listAllPlayers[0]);
+		Assert.Equal(new[] { 4f, 21f, -50f }, new[] { player.speed, player.jumpPower, player.gravity });
+		Assert.True(GameHost.Shown("GuiGame") && !GameHost.Shown("GuiGameMenu"));
+		Assert.Equal(1, GameConfig.instance.npcDamageMultiplier);
+		Assert.True(Has("Goal: DwarfBoss") && Has("setWeapon: medium-sword1"));
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void StartRulesCharacterDifficultyAndShownActions() {
+		StartLevel("Archer", () => {
+			GameVarMgr.setInt(GameConfig.VAR_DIFFICULTY, 2);
+			GameVarMgr.setBool(GameConfig.VAR_SHOW_ACTIONS, false);
+		});
+		Assert.StartsWith("Archer", player.gameModel.name);
+		Assert.Equal("longbow1(Clone)", Weapon());
+		Assert.True(player.canDoubleJump);
+		Assert.Equal(4.5f, player.speed);
+		Assert.Equal(3, GameConfig.instance.npcDamageMultiplier);
+		Assert.Equal("GuiUnused", GameObject.Find("BtnAttack").tag);
+		Assert.False(GameObject.Find("BtnJump").GetComponent<SimpleGUIElement>().isEnabled);
+		Assert.True(GameObject.Find("VirtualStick").GetComponent<SimpleGUIElement>().isEnabled);
+		// the camera follows the player along x
+		Put(new Vector3(20f, 0.1f, 0f));
+		GameHost.Wait(3f);
+		Assert.InRange(Camera.main.transform.position.x, 19f, 23f);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	// ---- 17 move ----
+	[Fact]
+	public void StickWalksAndTurnsJumpButtonAndSwipeJump() {
+		StartLevel();
+		float x0 = player.transform.position.x;
+		Drag(150f, 200f, -80f, 0f, false);
+		GameHost.Wait(1f);
+		Assert.Equal(Actor.MoveState.WALK, player.moveStateBase);
+		Assert.InRange(player.transform.position.x, x0 - 5f, x0 - 2.5f);
+		Assert.True(player.transform.forward.x < -0.9f);
+		Touch(TouchPhase.Ended, 70f, 200f);
+		GameHost.Wait(0.2f);
+		Assert.Equal(Actor.MoveState.IDLE, player.moveStateBase);
+
+		GameHost.Tap("BtnJump");
+		GameHost.Wait(0.1f);
+		Assert.Equal(1, player.jumpCount);
+		Assert.True(player.transform.position.y > 0.5f);
+		GameHost.Wait(1.5f);
+		Assert.True(player.getCharacterController().isGrounded);
+		Assert.Equal(0f, player.transform.position.y, 1);
+
+		Drag(700f, 250f, 0f, 120f);
+		Assert.True(player.moveY > 0f && player.jumpCount == 1);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void MoveRulesDoubleJumpClimbPushPlatform() {
+		StartLevel("Archer");
+		player.onAction("Jump", "", 0, 0f);
+		GameHost.Wait(0.3f);
+		player.onAction("Jump", "", 0, 0f);
+		Assert.Equal(2, player.jumpCount);
+		GameHost.Wait(0.05f);
+		Assert.True(player.gameModel.isPlayingAnim(GameModel.ANIM_FLIP));
+		player.onAction("Jump", "", 0, 0f);
+		Assert.Equal(2, player.jumpCount);
+		GameHost.Wait(2f);
+
+		// climbing: the stick up inside the ladder lifts the player at half speed without gravity
+		Put(At("Ladder") - new Vector3(0f, 4f, 0f));
+		Drag(150f, 200f, 0f, 80f, false);
+		GameHost.Wait(1f);
+		Assert.Equal(0f, player.gravity);
+		Assert.Equal(Actor.MoveState.CLIMB, player.moveStateBase);
+		Assert.InRange(player.transform.position.y, 1.5f, 2.5f);
+		Touch(TouchPhase.Ended, 150f, 280f);
+		Put(new Vector3(5f, 0.1f, 0f));
+		Assert.Equal(-32f, player.gravity);
+
+		// pushing: walking into the crate on the pushable layer moves it
+		Put(new Vector3(15.5f, 0.1f, 0f));
+		float crateX = At("PushCrate").x;
+		Drag(150f, 200f, 80f, 0f, false);
+		GameHost.Wait(1f);
+		Touch(TouchPhase.Ended, 230f, 200f);
+		Assert.True(At("PushCrate").x > crateX + 0.5f);
+
+		// riding: landing on the moving platform carries the player with it
+		Put(At("MovingPlatform") + new Vector3(0f, 0.5f, 0f));
+		Assert.Same(GameObject.Find("MovingPlatform"), player.objPlatform);
+		float dx = player.transform.position.x - At("MovingPlatform").x;
+		GameHost.Wait(1f);
+		Assert.Equal(dx, player.transform.position.x - At("MovingPlatform").x, 1);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void SpringPadLaunchesWithItsBonusAndGrabRestoresTheCharactersGravity() {
+		StartLevel();
+		Put(At("SpringPad") + new Vector3(0f, -0.45f, 0f));
+		float top = 0f;
+		for (int i = 0; i < 45; i++) { GameHost.Wait(1f / 30f); top = Mathf.Max(top, player.transform.position.y); }
+		// a plain Warrior jump (21 up against -50) peaks near 4.4; the pad's 10 more reach about 9.6
+		Assert.True(top > 8f, "peak " + top);
+
+		Put(At("GrabHandle"));
+		Assert.Equal(Actor.MoveState.GRAB, player.moveStateBase);
+		Assert.True(Has("trigger enter"));
+		float dx = player.transform.position.x - At("GrabHandle").x;
+		GameHost.Wait(1f);
+		Assert.Equal(dx, player.transform.position.x - At("GrabHandle").x, 1);
+		player.moveStateBase = Actor.MoveState.IDLE; // as a cut scene's start does
+		player.gravity = 0f;
+		GameHost.Wait(0.1f);
+		Assert.Equal(-50f, player.gravity);
+		Assert.Empty(EngineHost.Errors);
+	}
+}
