@@ -27,6 +27,7 @@ public class LevelPlayerTests {
 		return player;
 	}
 
+	static void Dump(object o) { System.IO.File.AppendAllText("/tmp/w10/dump.txt", o + "\n"); }
 	static void Touch(TouchPhase phase, float x, float y) { Program.Touch(phase, new Vector2(x, y)); }
 
 	/// <summary>Drags from (x, y) by (dx, dy) in five moves; the finger stays down unless release.</summary>
@@ -55,6 +56,7 @@ public class LevelPlayerTests {
 		npc.combatTargetPoolId = SoundPoolCombatTarget.PoolId.FLESH;
 		npc.itemDrops = new GameObject[0];
 		GameHost.Wait(0.1f);
+		npc.doMovement();
 		return npc;
 	}
 
@@ -186,6 +188,84 @@ public class LevelPlayerTests {
 		player.gravity = 0f;
 		GameHost.Wait(0.1f);
 		Assert.Equal(-50f, player.gravity);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	// ---- 18 attack ----
+	[Fact]
+	public void AttackButtonAndSwipeSwingTheSwordAtAnEnemy() {
+		StartLevel();
+		GameActorNpc npc = Dummy(player.transform.position + new Vector3(1.5f, 0f, 0f));
+		GameHost.Tap("BtnAttack");
+		GameHost.Wait(0.5f);
+		Assert.Equal(90, npc.currentHealth);
+		Assert.True(player.gameModel.isPlayingGroupAnim(GameModel.ANIM_GROUP_ATTACK, 0f, 1f));
+		Assert.True(Has("play attack sound from pool: HUMAN"));
+		GameHost.Wait(0.6f);
+		Drag(600f, 300f, 100f, 0f);
+		GameHost.Wait(0.5f);
+		Assert.Equal(80, npc.currentHealth);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void EachWeaponKindHitsAndShakesTheCamera() {
+		StartLevel();
+		GameActorNpc npc = Dummy(player.transform.position + new Vector3(-2f, 0f, 0f));
+		int health = npc.currentHealth;
+		// radial (ice staff) and slam (lightning staff) reach behind the player; both shake the camera
+		foreach (string w in new[] { "staffIce1", "staffLightning1" }) {
+			player.setPlayerWeapon(w);
+			player.onAction("Attack", "", 0, 0f);
+			GameHost.Wait(1.2f);
+			Assert.Equal(health -= 10, npc.currentHealth);
+		}
+		Assert.True(Has("shakeCamera: 0.3, 0.5"));
+		// a shot (fire staff) and a volley of three (knives) from the pool fly to an enemy ahead
+		npc.transform.position = player.transform.position + new Vector3(6f, 0f, 0f);
+		player.setPlayerWeapon("staffFire1");
+		player.onAction("Attack", "", 0, 0f);
+		GameHost.Wait(0.4f);
+		Assert.True(GameObject.Find("Fireball(Clone)").active);
+		GameHost.Wait(0.8f);
+		Assert.Equal(health -= 10, npc.currentHealth);
+		player.setPlayerWeapon("throwingKnife1");
+		player.onAction("Attack", "", 0, 0f);
+		GameHost.Wait(1.5f);
+		Assert.Equal(health -= 30, npc.currentHealth);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void BreakablesBreakThrowablesHitAndTheExploderPushes() {
+		StartLevel();
+		Put(At("BreakableCrate") - new Vector3(1.3f, 0.45f, 0f));
+		player.onAction("Attack", "", 0, 0f);
+		GameHost.Wait(1.2f);
+		Assert.Null(GameObject.Find("BreakableCrate"));
+
+		// picking up the rock, then throwing it at an enemy
+		Put(At("ThrowRock") - new Vector3(0.5f, 0.45f, 0f));
+		GameHost.Wait(0.5f);
+		Assert.True(player.hasThrowableWeapon() && Has("picking up throwable"));
+		Assert.Equal("mount3", GameObject.Find("ThrowRock").transform.parent.name);
+		GameActorNpc npc = Dummy(player.transform.position + new Vector3(4f, 0f, 0f));
+		GameHost.Wait(1f);
+		player.onAction("Attack", "", 0, 0f);
+		GameHost.Wait(1f);
+		Assert.False(player.hasThrowableWeapon());
+		Assert.Equal(80, npc.currentHealth);
+		Assert.Null(GameObject.Find("ThrowRock"));
+
+		// after a throw that hit, the next throwable can still be picked up; the barrel breaks through the wall
+		Put(At("ThrowBarrel") - new Vector3(0.5f, 0.45f, 0f));
+		GameHost.Wait(1.5f);
+		Assert.True(player.hasThrowableWeapon());
+		player.onAction("Attack", "", 0, 0f);
+		GameHost.Wait(1f);
+		Rigidbody block = GameObject.Find("WallBlock2").rigidbody;
+		Assert.False(block.isKinematic);
+		Assert.True(block.transform.position.x > 66.5f);
 		Assert.Empty(EngineHost.Errors);
 	}
 }

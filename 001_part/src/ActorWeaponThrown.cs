@@ -294,7 +294,8 @@ public class ActorWeaponThrown : ActorWeapon, ObjectPoolEntryInitializer
 				} 
 				 
 				// The whole carried object is removed on a hit, so each throw damages at most one
-				// target.
+				// target. Destroying it ends handleThrow, so the layer collision is turned back on here.
+				Physics.IgnoreLayerCollision(EtGameMgr.LAYER_THROWABLE, actor.gameObject.layer, false); 
 				Destroy(tPickupRoot.gameObject); 
 			} 
 		} 

@@ -337,11 +337,11 @@ namespace Example
 			box.AddComponent<Breakable>().prefabDisperseEffect = Effect("FxDust");
 			box.GetComponent<Breakable>().itemDrops = new GameObject[0];
 
-			Throwable("ThrowRock", new Vector3(56f, 0.5f, 0f), false);
-			Throwable("ThrowBarrel", new Vector3(58f, 0.5f, 0f), true);
-			ExploderWall(new Vector3(64f, 0f, 0f));
+			Throwable("ThrowRock", new Vector3(55f, 0.5f, 0f), false);
+			Throwable("ThrowBarrel", new Vector3(61f, 0.5f, 0f), true);
+			ExploderWall(new Vector3(66f, 0f, 0f));
 
-			GameTriggerDamage spikes = Zone("Spikes", new Vector3(70f, 0.25f, 0f), new Vector3(1.5f, 0.5f, 2f)).AddComponent<GameTriggerDamage>();
+			GameTriggerDamage spikes = Zone("Spikes", new Vector3(71f, 0.25f, 0f), new Vector3(1.5f, 0.5f, 2f)).AddComponent<GameTriggerDamage>();
 			spikes.duration = 0f;
 			spikes.returnAfterTrigger = false;
 			spikes.damageMin = spikes.damageMax = 2;
