@@ -268,4 +268,127 @@ public class LevelPlayerTests {
 		Assert.True(block.transform.position.x > 66.5f);
 		Assert.Empty(EngineHost.Errors);
 	}
+
+	// ---- 19 switch in play ----
+	[Fact]
+	public void WheelsSwitchWeaponAndCharacterInPlay() {
+		StartLevel("Warrior", () => { CharacterInfo.loadCharacterInfo(); GameVarMgr.setInt("Dagger", 0); });
+		try {
+			Assert.Equal(2, GameObject.Find("WeaponWheel").GetComponent<SelectWheel>().getNumElements());
+			Vector2 c = Program.ScreenCentre("WeaponWheel").Value;
+			Drag(c.x, c.y, 0f, 30f);
+			Assert.True(Has("action: weaponselect: dagger1"));
+			Assert.Equal("dagger1(Clone)", Weapon());
+			Assert.Equal("mount3", player.getCurrentWeapon().transform.parent.name);
+			Assert.False(GameObject.Find("medium-sword1(Clone)"));
+
+			GameModel warrior = player.gameModel;
+			c = Program.ScreenCentre("CharacterWheel").Value;
+			Drag(c.x, c.y, 0f, 30f);
+			Assert.True(Has("action: character select: Archer"));
+			Assert.Equal("Archer", GameConfig.instance.character);
+			Assert.StartsWith("Archer", player.gameModel.name);
+			Assert.Same(player.transform, player.gameModel.transform.parent);
+			Assert.False(warrior.gameObject.active);
+			Assert.Equal("longbow1(Clone)", Weapon());
+			Assert.Equal(new[] { 4.5f, 18f, -32f, 0.75f }, new[] { player.speed, player.jumpPower, player.gravity, player.damageFactor });
+			Assert.True(player.canDoubleJump);
+			Assert.Empty(EngineHost.Errors);
+		} finally {
+			GameVarMgr.setInt("Dagger", -1);
+		}
+	}
+
+	// ---- 20 damage, heal, die, respawn ----
+	[Fact]
+	public void SpikesHurtPickupHealsDeathRespawnsAtTheCheckpoint() {
+		StartLevel();
+		Put(At("Checkpoint") - new Vector3(0f, 0.95f, 0f));
+		Assert.Equal(At("Checkpoint"), EtGameMgr.getInstance().respawnPos);
+		Put(At("Spikes") - new Vector3(0f, 0.2f, 0f));
+		Assert.Equal(9, player.currentHealth);
+		Assert.Equal(90, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
+		Put(At("FirePit") - new Vector3(0f, 0.2f, 0f));
+		Assert.Equal(40, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
+		Assert.True(Has("GameTriggerFire hit: Player"));
+		GameObject pickup = GameObject.Find("HealthPickup");
+		Put(pickup.transform.position - new Vector3(0f, 0.45f, 0f));
+		Assert.Equal(100, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
+		Assert.False(pickup.active);
+
+		Put(new Vector3(40f, 0.1f, 0f));
+		while (!player.isDead()) {
+			Put(At("FirePit") - new Vector3(0f, 0.2f, 0f));
+			Put(new Vector3(40f, 0.1f, 0f));
+		}
+		Assert.Equal(1, GoalTracker.instance.playerDeaths);
+		Assert.False(GameHost.Shown("GuiGame"));
+		Assert.True(player.gameModel.isPlayingAnim(GameModel.ANIM_DIE));
+		GameHost.Wait(2.5f);
+		Assert.Equal(At("Checkpoint").x, player.transform.position.x, 1);
+		Assert.Equal(100, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
+		Assert.False(player.isDead());
+		Assert.True(GameHost.Shown("GuiGame"));
+		GameHost.Wait(1.5f);
+		Assert.Equal(1f, player.gameModel.getSkinnedMeshRenderer().material.color.a);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	[Fact]
+	public void EnemyHitsScaleWithDifficultyAndDamageFactorAndResetRemovesEnemies() {
+		StartLevel("Archer", () => GameVarMgr.setInt(GameConfig.VAR_DIFFICULTY, 1));
+		GameActorNpc npc = Dummy(player.transform.position + new Vector3(1.5f, 0f, 0f));
+		float x = player.transform.position.x;
+		GameHost.Wait(0.3f);
+		npc.onAttack();
+		GameHost.Wait(0.4f);
+		// 10 damage x 2 (hard) x 0.75 (archer) = 15 of 10: dead
+		Assert.True(player.isDead());
+		Assert.Equal(0, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
+		GameHost.Wait(2.5f);
+		Assert.False(npc);
+		Assert.False(player.isDead());
+
+		// once faded back in, on normal, a hit takes 7 and knocks the player away, stunned, flashing red
+		GameHost.Wait(1.5f);
+		GameVarMgr.setInt(GameConfig.VAR_DIFFICULTY, 0);
+		GameConfig.instance.npcDamageMultiplier = GameVarMgr.getInt(GameConfig.VAR_DIFFICULTY);
+		npc = Dummy(player.transform.position + new Vector3(1.5f, 0f, 0f));
+		x = player.transform.position.x;
+		GameHost.Wait(0.3f);
+		npc.onAttack();
+		GameHost.Wait(0.35f);
+		Assert.Equal(3, player.currentHealth);
+		Assert.True(player.isStunned());
+		Assert.Equal(Color.red, player.gameModel.getSkinnedMeshRenderer().material.color);
+		GameHost.Wait(0.3f);
+		Assert.True(player.transform.position.x < x - 0.5f);
+		Assert.Empty(EngineHost.Errors);
+	}
+
+	// ---- 26 pause ----
+	[Fact]
+	public void EscapeAndApplicationPauseStopTimeAndShowTheGameMenu() {
+		StartLevel();
+		Program.Execute("key Escape");
+		Assert.True(GameHost.Shown("GuiGameMenu") && !GameHost.Shown("GuiGame"));
+		Assert.True(GameMgr.instance.isGamePaused());
+		float t = Time.time;
+		GameHost.Wait(1f);
+		Assert.Equal(t, Time.time);
+		Program.Execute("key Escape");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(GameHost.Shown("GuiGame") && !GameHost.Shown("GuiGameMenu"));
+
+		// the application sent to the background pauses too; Resume applies the options (actions hidden)
+		EngineHost.SendApplicationPause(true);
+		Assert.True(GameMgr.instance.isGamePaused() && GameHost.Shown("GuiGameMenu"));
+		GameVarMgr.setBool(GameConfig.VAR_SHOW_ACTIONS, false);
+		GameHost.Tap("BtnApplyOptionsGame");
+		Assert.False(GameMgr.instance.isGamePaused());
+		Assert.Equal("GuiUnused", GameObject.Find("BtnAttack").tag);
+		Assert.False(GameObject.Find("BtnJump").GetComponent<SimpleGUIElement>().isEnabled);
+		Assert.True(GameHost.Shown("GuiGame") && !GameHost.Shown("GuiGameMenu"));
+		Assert.Empty(EngineHost.Errors);
+	}
 }

@@ -62,6 +62,13 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down) { if (down) s_nextKeys.Add(key); else s_nextKeys.Remove(key); }
 		/// GUI.Button(rect, label) answers true during the next frame.
 		public static void ClickButton(string label) { s_nextClicks.Add(label); }
+		/// The application going to the background (true) or coming back (false): OnApplicationPause to every
+		/// active object, at once.
+		public static void SendApplicationPause(bool paused)
+		{
+			foreach (GameObject g in s_scene.ToArray())
+				if (g.m_active && !g.m_destroyed) g.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
+		}
 
 		// ---- scenes and resources ----
 		public static void RegisterScene(string name, Action build)
