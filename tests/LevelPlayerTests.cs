@@ -27,7 +27,6 @@ public class LevelPlayerTests {
 		return player;
 	}
 
-	static void Dump(object o) { System.IO.File.AppendAllText("/tmp/w10/dump.txt", o + "\n"); }
 	static void Touch(TouchPhase phase, float x, float y) { Program.Touch(phase, new Vector2(x, y)); }
 
 	/// <summary>Drags from (x, y) by (dx, dy) in five moves; the finger stays down unless release.</summary>
@@ -98,6 +97,13 @@ public class LevelPlayerTests {
 		Put(new Vector3(20f, 0.1f, 0f));
 		GameHost.Wait(3f);
 		Assert.InRange(Camera.main.transform.position.x, 19f, 23f);
+
+		// the same layout under the next level's name, with one game manager again
+		Application.LoadLevel("Forest");
+		GameHost.Wait(0.5f);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(EtGameMgr)));
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(GameActorPlayerLocal)));
+		Assert.True(GameHost.Shown("GuiGame"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -149,11 +155,11 @@ public class LevelPlayerTests {
 		Assert.Equal(Actor.MoveState.CLIMB, player.moveStateBase);
 		Assert.InRange(player.transform.position.y, 1.5f, 2.5f);
 		Touch(TouchPhase.Ended, 150f, 280f);
-		Put(new Vector3(5f, 0.1f, 0f));
+		Put(At("Ladder") - new Vector3(3f, 3.9f, 0f));
 		Assert.Equal(-32f, player.gravity);
 
 		// pushing: walking into the crate on the pushable layer moves it
-		Put(new Vector3(15.5f, 0.1f, 0f));
+		Put(At("PushCrate") - new Vector3(1.5f, 0.45f, 0f));
 		float crateX = At("PushCrate").x;
 		Drag(150f, 200f, 80f, 0f, false);
 		GameHost.Wait(1f);
@@ -265,7 +271,7 @@ public class LevelPlayerTests {
 		GameHost.Wait(1f);
 		Rigidbody block = GameObject.Find("WallBlock2").rigidbody;
 		Assert.False(block.isKinematic);
-		Assert.True(block.transform.position.x > 66.5f);
+		Assert.True(block.transform.position.x > At("ExploderWall").x + 0.5f);
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -316,10 +322,10 @@ public class LevelPlayerTests {
 		Assert.Equal(100, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
 		Assert.False(pickup.active);
 
-		Put(new Vector3(40f, 0.1f, 0f));
+		// back and forth through the fire until dead
 		while (!player.isDead()) {
+			Put(At("FirePit") - new Vector3(1.5f, 0.2f, 0f));
 			Put(At("FirePit") - new Vector3(0f, 0.2f, 0f));
-			Put(new Vector3(40f, 0.1f, 0f));
 		}
 		Assert.Equal(1, GoalTracker.instance.playerDeaths);
 		Assert.False(GameHost.Shown("GuiGame"));

@@ -240,13 +240,14 @@ namespace Example
 			SceneKit.Obj("SoundMgr", cam.transform).AddComponent<SoundMgr>();
 		}
 
-		/// The game manager: pools, sound pools, goals, icons, then EtGameMgr (whose Awake makes the player);
-		/// the touch GUI and the player start.
+		/// The game manager: pools, goals, icons, then EtGameMgr (whose Awake makes the player); the sound pools on
+		/// their own object (they keep their sources with DontDestroyOnLoad, which would keep a parent's whole
+		/// object); the touch GUI and the player start.
 		static void Managers()
 		{
+			SceneKit.Obj("SoundPoolMgr").AddComponent<SoundPoolMgr>();
 			GameObject go = SceneKit.Obj("GameMgr");
 			go.AddComponent<ObjectPoolMgr>();
-			go.AddComponent<SoundPoolMgr>();
 			go.AddComponent<GoalTracker>();
 			IconConfigMgr icons = go.AddComponent<IconConfigMgr>();
 			icons.iconMaterial = SceneKit.Blank("Icons");
@@ -265,9 +266,10 @@ namespace Example
 		}
 
 		/// "GuiGame": the floating stick (lower left), Jump and Attack (lower right), swipes (right half), the weapon
-		/// wheel (upper right) and the character wheel (upper left).
+		/// wheel (upper right), the character wheel (upper left) and the health bar (top).
 		static void GameGui()
 		{
+			Quad<SimpleQuad>("HealthBar", 0.5f, 0.06f, 1f).gameObject.AddComponent<StatusBar>().gameVarKey = GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT;
 			VirtualStick stick = Quad<VirtualStick>("VirtualStick", 0.15f, 0.75f, 3f);
 			stick.gameObject.AddComponent<BtnPlayerStick>();
 			ActionButton("BtnJump", "Jump", 0.72f);
@@ -305,53 +307,53 @@ namespace Example
 			SceneKit.Button(menu, "BtnApplyOptionsGame", "Resume", null, 0f, 0f).gameObject.AddComponent<BtnApplyOptionsGame>();
 		}
 
-		/// What the player meets along x: a ladder, a crate to push, a spring pad, a moving platform, a grab handle
-		/// carried by a mover, a breakable crate, throwables before an exploding wall, spikes, fire, a health
-		/// pickup and a checkpoint.
+		/// What the player meets going right from the start: a checkpoint, spikes, fire, a health pickup, a ladder,
+		/// a crate to push, a spring pad, a moving platform, a grab handle carried by a mover, a breakable crate,
+		/// throwables and an exploding wall.
 		static void Course()
 		{
-			GameObject ladder = Zone("Ladder", new Vector3(10f, 4f, 0f), new Vector3(1.5f, 8f, 2f));
-			ladder.AddComponent<TriggerClimbable>();
-			Solid("LadderTop", new Vector3(12.5f, 7.75f, 0f), new Vector3(3f, 0.5f, 4f));
-
-			GameObject crate = Solid("PushCrate", new Vector3(17f, 0.55f, 0f), new Vector3(1f, 1f, 1f), EtGameMgr.LAYER_PUSHABLE);
-			crate.AddComponent<Rigidbody>().freezeRotation = true;
-
-			GameObject pad = Zone("SpringPad", new Vector3(22f, 0.5f, 0f), new Vector3(1.5f, 1f, 2f));
-			SpringPad spring = pad.AddComponent<SpringPad>();
-			spring.objBounce = SceneKit.Obj("SpringPadTop", pad.transform);
-
-			GameObject platform = Solid("MovingPlatform", new Vector3(28f, 1f, 0f), new Vector3(3f, 0.5f, 4f), EtGameMgr.LAYER_MOVING_PLATFORM);
-			platform.AddComponent<MovingPlatform>().tPosTarget = SceneKit.Obj("MovingPlatformEnd").transform;
-			platform.GetComponent<MovingPlatform>().tPosTarget.position = new Vector3(34f, 1f, 0f);
-
-			GameObject mover = SceneKit.Obj("GrabMover");
-			mover.transform.position = new Vector3(40f, 4f, 0f);
-			mover.AddComponent<MovingPlatform>().tPosTarget = SceneKit.Obj("GrabMoverEnd").transform;
-			mover.GetComponent<MovingPlatform>().tPosTarget.position = new Vector3(46f, 4f, 0f);
-			GameObject grab = Zone("GrabHandle", new Vector3(40f, 3f, 0f), new Vector3(1f, 1f, 2f));
-			grab.transform.parent = mover.transform;
-			grab.AddComponent<GameTriggerWorldGrab>();
-
-			GameObject box = Solid("BreakableCrate", new Vector3(52f, 0.5f, 0f), new Vector3(1f, 1f, 1f), EtGameMgr.LAYER_BREAKABLE);
-			box.AddComponent<Breakable>().prefabDisperseEffect = Effect("FxDust");
-			box.GetComponent<Breakable>().itemDrops = new GameObject[0];
-
-			Throwable("ThrowRock", new Vector3(55f, 0.5f, 0f), false);
-			Throwable("ThrowBarrel", new Vector3(61f, 0.5f, 0f), true);
-			ExploderWall(new Vector3(66f, 0f, 0f));
-
-			GameTriggerDamage spikes = Zone("Spikes", new Vector3(71f, 0.25f, 0f), new Vector3(1.5f, 0.5f, 2f)).AddComponent<GameTriggerDamage>();
+			Zone("Checkpoint", new Vector3(4f, 1f, 0f), new Vector3(1f, 2f, 4f)).AddComponent<GameTriggerCheckpoint>();
+			GameTriggerDamage spikes = Zone("Spikes", new Vector3(7f, 0.25f, 0f), new Vector3(1.5f, 0.5f, 2f)).AddComponent<GameTriggerDamage>();
 			spikes.duration = 0f;
 			spikes.returnAfterTrigger = false;
 			spikes.damageMin = spikes.damageMax = 2;
-			GameTriggerFire fire = Zone("FirePit", new Vector3(74f, 0.25f, 0f), new Vector3(1.5f, 0.5f, 2f)).AddComponent<GameTriggerFire>();
-			fire.affectEnemiesOnly = false;
-
-			GameTriggerPickupHealth health = Zone("HealthPickup", new Vector3(78f, 0.5f, 0f), new Vector3(0.8f, 0.8f, 1f)).AddComponent<GameTriggerPickupHealth>();
+			Zone("FirePit", new Vector3(10f, 0.25f, 0f), new Vector3(1.5f, 0.5f, 2f)).AddComponent<GameTriggerFire>().affectEnemiesOnly = false;
+			GameTriggerPickupHealth health = Zone("HealthPickup", new Vector3(13f, 0.5f, 0f), new Vector3(0.8f, 0.8f, 1f)).AddComponent<GameTriggerPickupHealth>();
 			health.timeToLive = 0f;
 			health.pickupEffect = Effect("FxPickup");
-			Zone("Checkpoint", new Vector3(82f, 1f, 0f), new Vector3(1f, 2f, 4f)).AddComponent<GameTriggerCheckpoint>();
+
+			Zone("Ladder", new Vector3(18f, 4f, 0f), new Vector3(1.5f, 8f, 2f)).AddComponent<TriggerClimbable>();
+			Solid("LadderTop", new Vector3(20.5f, 7.75f, 0f), new Vector3(3f, 0.5f, 4f));
+
+			GameObject crate = Solid("PushCrate", new Vector3(25f, 0.55f, 0f), new Vector3(1f, 1f, 1f), EtGameMgr.LAYER_PUSHABLE);
+			crate.AddComponent<Rigidbody>().freezeRotation = true;
+
+			GameObject pad = Zone("SpringPad", new Vector3(30f, 0.5f, 0f), new Vector3(1.5f, 1f, 2f));
+			pad.AddComponent<SpringPad>().objBounce = SceneKit.Obj("SpringPadTop", pad.transform);
+
+			Mover(Solid("MovingPlatform", new Vector3(36f, 1f, 0f), new Vector3(3f, 0.5f, 4f), EtGameMgr.LAYER_MOVING_PLATFORM), 6f);
+			GameObject mover = SceneKit.Obj("GrabMover");
+			mover.transform.position = new Vector3(48f, 4f, 0f);
+			Mover(mover, 6f);
+			GameObject grab = Zone("GrabHandle", new Vector3(48f, 3f, 0f), new Vector3(1f, 1f, 2f));
+			grab.transform.parent = mover.transform;
+			grab.AddComponent<GameTriggerWorldGrab>();
+
+			GameObject box = Solid("BreakableCrate", new Vector3(60f, 0.5f, 0f), new Vector3(1f, 1f, 1f), EtGameMgr.LAYER_BREAKABLE);
+			box.AddComponent<Breakable>().prefabDisperseEffect = Effect("FxDust");
+			box.GetComponent<Breakable>().itemDrops = new GameObject[0];
+
+			Throwable("ThrowRock", new Vector3(63f, 0.5f, 0f), false);
+			Throwable("ThrowBarrel", new Vector3(69f, 0.5f, 0f), true);
+			ExploderWall(new Vector3(74f, 0f, 0f));
+		}
+
+		/// A MovingPlatform going dx to the right and back, 5 s a way.
+		static void Mover(GameObject go, float dx)
+		{
+			MovingPlatform m = go.AddComponent<MovingPlatform>();
+			m.tPosTarget = SceneKit.Obj(go.name + "End").transform;
+			m.tPosTarget.position = go.transform.position + new Vector3(dx, 0f, 0f);
 		}
 
 		/// A throwable on the ground: a kinematic body (throwable layer) holding the weapon and its pickup trigger.
