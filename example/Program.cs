@@ -49,7 +49,7 @@ namespace Example
 				case "show": Show(Console.Out); break;
 				case "tap": Tap(arg); break;
 				case "click": EngineHost.ClickButton(arg); Step(); break;
-				case "pause": case "resume": EngineHost.ApplicationPause(w[0].ToLowerInvariant() == "pause"); Step(); break;
+				case "pause": case "resume": EngineHost.SendApplicationPause(w[0].ToLowerInvariant() == "pause"); Step(); break;
 				case "key":
 					KeyCode key;
 					if (!Enum.TryParse(arg, true, out key)) { Console.WriteLine("unknown key: " + arg); break; }

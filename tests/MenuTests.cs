@@ -205,9 +205,9 @@ public class MenuTests {
 		GameHost.Tap("BtnOptions");
 		GameHost.Tap("BtnDifficulty");
 		Assert.Equal(1, PlayerPrefs.GetInt(GameConfig.VAR_DIFFICULTY));
-		EngineHost.ApplicationPause(false);
+		EngineHost.SendApplicationPause(false);
 		Assert.Equal(1, PlayerPrefs.GetInt(GameConfig.VAR_DIFFICULTY));
-		EngineHost.ApplicationPause(true);
+		EngineHost.SendApplicationPause(true);
 		Assert.Equal(2, PlayerPrefs.GetInt(GameConfig.VAR_DIFFICULTY));
 		GameHost.Tap("BtnDifficulty");
 		Program.Quit();

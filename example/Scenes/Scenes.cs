@@ -16,7 +16,7 @@ namespace Example
 			EngineHost.RegisterScene(ButtonsScene.Name, ButtonsScene.Build);
 			EngineHost.RegisterScene(IntroScene.Name, IntroScene.Build);
 			ShopScene.Register();
-			LevelPlaceholder.Register();
+			LevelScene.Register();
 		}
 	}
 }

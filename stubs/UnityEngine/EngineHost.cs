@@ -64,8 +64,9 @@ namespace UnityEngine
 		public static void ClickButton(string label) { s_nextClicks.Add(label); }
 		/// The texts of the boxes OnGUI drew in the last frame.
 		public static string[] GuiBoxes { get { return GUI.s_boxes.ToArray(); } }
-		/// OnApplicationPause(paused) to every active object, as the player sends when the app goes to the background or comes back.
-		public static void ApplicationPause(bool paused)
+		/// The application going to the background (true) or coming back (false): OnApplicationPause to every
+		/// active object, at once.
+		public static void SendApplicationPause(bool paused)
 		{
 			foreach (GameObject g in s_scene.ToArray())
 				if (g.m_active && !g.m_destroyed) g.SendMessage("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
