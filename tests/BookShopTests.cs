@@ -288,6 +288,7 @@ public class BookShopTests {
 		FreshMenu();
 		EngineHost.RegisterScene("ChapterIntro", () => SceneKit.Obj("ChapterIntroMgr").AddComponent<ChapterIntroMgr>());
 		GameConfig.instance.tale = Tale;
+		GameConfig.instance.character = "Warrior";	// as the shop's CharacterCycle leaves it
 		GameConfig.instance.chapterIndex = 1;
 		GameConfig.instance.sceneIndex = 1;
 		Application.LoadLevel("ChapterIntro");
