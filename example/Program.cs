@@ -10,17 +10,21 @@ namespace Example
 	public static class Program
 	{
 		public const float FrameTime = 1f / 30f;
-		const string Usage = "usage: Example [--editor] [--data DIR]";
+		const string Usage = "usage: Example [--editor] [--data DIR] [--scene NAME] [--realtime] [--relay PORT]";
 		static Vector2 lastTouch;
 
 		public static int Main(string[] args)
 		{
 			bool editor = false;
+			string first = Scenes.First;
 			string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "game-example");
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--editor") editor = true;
 				else if (args[i] == "--data" && i + 1 < args.Length) data = Path.GetFullPath(args[++i]);
+				else if (args[i] == "--scene" && i + 1 < args.Length) first = args[++i];
+				else if (args[i] == "--realtime") RealTime.On = true;
+				else if (args[i] == "--relay" && i + 1 < args.Length && int.TryParse(args[i + 1], out MainMenuNet.RelayPort)) i++;
 				else { Console.Error.WriteLine(Usage); return 2; }
 			}
 			EngineHost.DataFolder = data;
@@ -29,9 +33,9 @@ namespace Example
 			Console.WriteLine("Data folder: " + data + (editor ? " (editor)" : " (device)"));
 
 			Scenes.RegisterAll();
-			EngineHost.LoadFirstScene(Scenes.First);
+			EngineHost.LoadFirstScene(first);
 			string line;
-			while ((line = Console.ReadLine()) != null && Execute(line)) { }
+			while ((line = RealTime.ReadLine()) != null && Execute(line)) { }
 			Quit();
 			return 0;
 		}
@@ -71,7 +75,7 @@ namespace Example
 			return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f;
 		}
 
-		public static void Step() { EngineHost.Step(FrameTime); }
+		public static void Step() { RealTime.Pace(); EngineHost.Step(FrameTime); }
 
 		/// Runs frames for the given seconds of game time (at least one frame).
 		public static void Wait(float seconds)

@@ -200,6 +200,7 @@ public class GameConfig : SimpleEventHandler
 	
 	void Update()
 	{
+		updateConfigState();
 		if ( currentState == ConfigState.PLAY && Input.GetKeyDown(KeyCode.Escape) == true )
 		{
 			// pause

@@ -35,6 +35,7 @@ namespace Example
 					configButtons.Add(SceneKit.Button(group, g[i], g[i + 1], g[i + 2], 0f, -0.1f + 0.12f * (i / 3)));
 			}
 			SceneKit.Obj("ConfigHandlerLink").AddComponent<ConfigHandlerLink>().buttons = configButtons.ToArray();
+			MainMenuNet.Build();
 
 			SimpleGUIContainer waiting = SceneKit.Group("GuiBookWaiting", false);
 			SceneKit.Text(waiting.transform, "TxtBookWaiting", "Tap the book", 0f, 0.35f, waiting.tag, false);

@@ -13,6 +13,8 @@ namespace Example
 			SceneKit.RegisterTextStyles();
 			EngineHost.RegisterScene(LogoScene.Name, LogoScene.Build);
 			EngineHost.RegisterScene(MainMenuScene.Name, MainMenuScene.Build);
+			GameKitScenes.Register();
+			MainMenuNet.Register();
 		}
 	}
 }
