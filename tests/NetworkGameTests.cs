@@ -17,6 +17,9 @@ public class NetworkGameTests {
 		public readonly ClientNetSession session;
 		public readonly List<byte> received = new List<byte>();
 		public Action<byte, ByteStreamIn> React = (t, m) => { };
+		public Action Every = () => { };
+		public string lastMoveId;
+		public Vector3 lastMovePos;
 		readonly string name;
 
 		public Peer(string name, int port) {
@@ -28,7 +31,10 @@ public class NetworkGameTests {
 		public override void onClientAuthorize(int statusCode, string statusMsg) { session.sendJoinSession("defaultSession", "", "", ""); }
 		public override void processCustomMessage(byte msgType, NetBuffer buffer) {
 			received.Add(msgType);
-			React(msgType, new LidgrenByteStreamIn(buffer));
+			ByteStreamIn msg = new LidgrenByteStreamIn(buffer);
+			float time, moveX, moveY;
+			if (msgType == GameMsgUtil.MSG_MOVE_STATE) GameMsgUtil.unpackMoveState(msg, out lastMoveId, out time, out lastMovePos, out moveX, out moveY);
+			else React(msgType, msg);
 		}
 		public void Send(Action<ByteStreamOut> pack, bool reliable = true) {
 			LidgrenByteStreamOut o = new LidgrenByteStreamOut(session.createOutgoingMessage());
@@ -43,6 +49,7 @@ public class NetworkGameTests {
 			if (until()) return true;
 			Program.Step();
 			peer.session.update();
+			peer.Every();
 			Thread.Sleep(1);
 		}
 		return until();
@@ -60,6 +67,26 @@ public class NetworkGameTests {
 		return relay;
 	}
 
+	/// <summary>
+	/// In the level: the other player walks right (its move states stamped on the host's clock, one a frame) and the
+	/// avatar follows; the local player's own position reaches the peer under the local net id.
+	/// </summary>
+	static void PlayersFollowEachOther(Peer peer, string otherId, string ownId, float clockOffset) {
+		GameObject avatar = GameObject.Find("PlayerRemote"), player = GameObject.Find("Player");
+		Assert.IsType<GameActorPlayerRemote>(avatar.GetComponent<GameActorPlayer>());
+		Vector3 start = avatar.transform.position, pos = start;
+		peer.Every = () => {
+			pos.x += 0.1f;
+			peer.Send(o => GameMsgUtil.packMoveState(o, otherId, Time.time + clockOffset, pos, 1f, 0f), false);
+		};
+		Assert.True(Run(() => avatar.transform.position.x > start.x + 2f, 3f, peer));
+		Assert.Equal(start.y, avatar.transform.position.y, 3);
+		Assert.True(avatar.transform.position.x < pos.x); // behind the newest state: it interpolates
+		Assert.Equal(ownId, peer.lastMoveId);
+		Assert.Equal(player.transform.position.x, peer.lastMovePos.x, 1);
+		peer.Every = () => { };
+	}
+
 	static void Stop(RelayServer relay, Peer peer) {
 		peer.session.disconnect();
 		if (NetMgr.instance) NetMgr.instance.disconnect();
@@ -67,7 +94,7 @@ public class NetworkGameTests {
 	}
 
 	[Fact]
-	public void HostMeetsClientSendsConfigPingsAndLoadsTheLevel() {
+	public void HostMeetsClientGoesToTheShopThenPlaysTheLevelTogether() {
 		RelayServer relay = StartEditorMenu();
 		GameHost.Tap("BtnHostGame");
 		Assert.IsType<LidgrenNetMgr>(NetMgr.instance);
@@ -96,11 +123,25 @@ public class NetworkGameTests {
 			Assert.True(GameConfig.instance.clientPing >= 0f);
 			Assert.Equal(GameConfig.ConfigState.PLAY, GameConfig.instance.currentState);
 			Assert.True(Run(() => GameHost.Log.ToString().Contains("Level 'shop'") || Application.loadedLevelName != MainMenuScene.Name, 2f, remote));
+
+			// In the shop the host chose a character and played the chapter (BtnPlay): the same exchange, then its level.
+			GameConfig.instance.character = "Warrior";
+			remote.received.Clear();
+			GameConfig.instance.playChapter();
+			Assert.True(Run(() => Application.loadedLevelName == "Tavern", 5f, remote));
+			Assert.Equal("Tavern", level);
+			Assert.Equal(0f, Time.timeScale); // frozen until the client is ready
+			remote.Send(o => GameMsgUtil.packStatus(o, GameMsgUtil.STATUS_READY));
+			Assert.True(Run(() => remote.received.Contains(GameMsgUtil.MSG_SERVER_TIME), 2f, remote));
+			Assert.Equal(1f, Time.timeScale);
+			Assert.True(GameConfig.instance.playersAreReady);
+			PlayersFollowEachOther(remote, "PlayerClient", "PlayerServer", 0f);
+			Assert.Empty(EngineHost.Errors);
 		} finally { Stop(relay, remote); }
 	}
 
 	[Fact]
-	public void ClientAnswersTheHostsConfigAndPingThenLoadsTheLevelItIsSent() {
+	public void ClientAnswersTheHostsConfigAndPingThenPlaysTheLevelItIsSent() {
 		RelayServer relay = StartEditorMenu();
 		GameHost.Tap("BtnJoinGame");
 		Peer host = new Peer("host", relay.Port);
@@ -111,7 +152,7 @@ public class NetworkGameTests {
 			Assert.Equal(GameConfig.ConfigState.WAIT_FOR_SERVER, GameConfig.instance.currentState);
 
 			GameConfig.instance.character = "Wizard";
-			host.Send(o => GameMsgUtil.packServerConfig(o, "Warrior", "The Dark Lord of Darkness", "shop", "PlayerStart"));
+			host.Send(o => GameMsgUtil.packServerConfig(o, "Warrior", "The Dark Lord of Darkness", "Tavern", "PlayerStart"));
 			host.Send(o => GameMsgUtil.packPing(o));
 			Assert.True(Run(() => host.received.Count == 2, 5f, host));
 			Assert.Equal(new byte[] { GameMsgUtil.MSG_REMOTE_CONFIG, GameMsgUtil.MSG_PONG }, host.received);
@@ -119,10 +160,20 @@ public class NetworkGameTests {
 			Assert.Equal("Warrior", GameConfig.instance.characterOther);
 			Assert.Equal(GameConfig.ConfigState.WAIT_FOR_SERVER, GameConfig.instance.currentState);
 
-			host.Send(o => GameMsgUtil.packLoadLevel(o, "shop"));
+			host.Send(o => GameMsgUtil.packLoadLevel(o, "Tavern"));
 			Assert.True(Run(() => GameConfig.instance.currentState == GameConfig.ConfigState.PLAY, 2f, host));
-			Assert.False(Run(() => GameHost.Log.ToString().Contains("Level 'shop'") || Application.loadedLevelName != MainMenuScene.Name, 1.4f, host));
-			Assert.True(Run(() => GameHost.Log.ToString().Contains("Level 'shop'") || Application.loadedLevelName != MainMenuScene.Name, 0.5f, host));
+			Assert.False(Run(() => Application.loadedLevelName == "Tavern", 1.4f, host));
+			Assert.True(Run(() => Application.loadedLevelName == "Tavern", 0.5f, host));
+
+			// Ready after half a second, frozen until the host's clock comes; then the clocks agree (host = 100 s ahead).
+			Assert.True(Run(() => host.received.Contains(GameMsgUtil.MSG_STATUS), 2f, host));
+			Assert.Equal(0f, Time.timeScale);
+			host.Send(o => GameMsgUtil.packServerTime(o, Time.time + 100f, 0.02f, false));
+			Assert.True(Run(() => Time.timeScale == 1f, 2f, host));
+			Assert.True(GameConfig.instance.playersAreReady);
+			Assert.Equal(100f, GameConfig.instance.serverTimeOffset, 0);
+			PlayersFollowEachOther(host, "PlayerServer", "PlayerClient", 100f);
+			Assert.Empty(EngineHost.Errors);
 		} finally { Stop(relay, host); }
 	}
 
