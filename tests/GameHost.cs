@@ -17,6 +17,8 @@ static class GameHost {
 	/// <summary>Reset, data folder, every scene registered, the first scene loaded; no frame run yet.</summary>
 	public static void Start(string dataFolder, bool editor = false) {
 		EngineHost.Reset();
+		InputHandler.useTouches = true; // the game's statics as a fresh start has them
+		EtGameMgr.gameMode = EtGameMgr.EtGameMode.LOCAL_CLIENT;
 		EngineHost.DataFolder = dataFolder;
 		EngineHost.IsEditor = editor;
 		Log = new StringWriter();

@@ -75,8 +75,10 @@ public class NetworkGameTests {
 		GameObject avatar = GameObject.Find("PlayerRemote"), player = GameObject.Find("Player");
 		Assert.IsType<GameActorPlayerRemote>(avatar.GetComponent<GameActorPlayer>());
 		Vector3 start = avatar.transform.position, pos = start;
+		int frame = 0;
 		peer.Every = () => {
-			pos.x += 0.1f;
+			if (++frame % 3 > 0) return; // at the owner's send rate, 0.1 s
+			pos.x += 0.3f;
 			peer.Send(o => GameMsgUtil.packMoveState(o, otherId, Time.time + clockOffset, pos, 1f, 0f), false);
 		};
 		Assert.True(Run(() => avatar.transform.position.x > start.x + 2f, 3f, peer));

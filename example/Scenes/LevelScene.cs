@@ -244,6 +244,7 @@ namespace Example
 		/// the touch GUI and the player start.
 		static void Managers()
 		{
+			SceneKit.Obj("SimpleGUI").AddComponent<SimpleGUI>(); // awake first: its Awake sets timeScale 1, a host's EtGameMgr then 0
 			GameObject go = SceneKit.Obj("GameMgr");
 			go.AddComponent<ObjectPoolMgr>();
 			go.AddComponent<SoundPoolMgr>();
@@ -252,7 +253,6 @@ namespace Example
 			icons.iconMaterial = SceneKit.Blank("Icons");
 			icons.iconMaterial.mainTexture = new Texture2D(512, 512);
 			go.AddComponent<EtGameMgr>();
-			SceneKit.Obj("SimpleGUI").AddComponent<SimpleGUI>();
 			SceneKit.Obj("PlayerStart").AddComponent<PlayerStart>().transform.position = new Vector3(0f, 0.05f, 0f);
 		}
 

@@ -18,7 +18,20 @@ namespace Example
 				return go;
 			});
 			EngineHost.RegisterResource("Framework/Prefabs/GameKitNetMgr", () => new GameObject("GameKitNetMgr", typeof(GameKitNetMgr)));
-			EngineHost.RegisterResource("Prefabs/PlayerRemote", () => new GameObject("PlayerRemote", typeof(CharacterController), typeof(GameActorPlayerRemote)));
+			EngineHost.RegisterResource("Prefabs/PlayerRemote", () =>
+			{
+				GameObject go = new GameObject("PlayerRemote");
+				go.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
+				go.AddComponent<GameActorPlayerRemote>();
+				return go;
+			});
+			// The other player's model, by the character it sent: the level's blank models.
+			string[] materials = { "warriorBasic", "elfBasic", "wizardBasic" };
+			for (int i = 0; i < CharacterCycle.charId.Length; i++)
+			{
+				string id = CharacterCycle.charId[i], material = materials[i];
+				EngineHost.RegisterResource("Models/" + id, () => LevelScene.Model<GameModelPlayer>(id, material));
+			}
 		}
 
 		/// Adds Host and Join under the Back button of the multiplayer group (built just before by MainMenuScene).

@@ -29,7 +29,7 @@ namespace Lidgren.Network {
 		/// <summary>Returns at once; the connection comes up on a background thread and is reported as StatusChanged.</summary>
 		public void Connect(string host, int port, byte[] hailData) {
 			ServerConnection = new NetConnection { Status = NetConnectionStatus.Connecting };
-			tcp = new TcpClient();
+			tcp = new TcpClient { NoDelay = true }; // each message goes out at once, as a datagram would
 			new System.Threading.Thread(() => Run(host, port, hailData)) { IsBackground = true }.Start();
 		}
 

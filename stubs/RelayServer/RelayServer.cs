@@ -57,6 +57,7 @@ public class RelayServer {
 	}
 
 	private void Serve(TcpClient tcp) {
+		tcp.NoDelay = true; // relayed at once, as datagrams would be
 		Member m = new Member { stream = tcp.GetStream() };
 		string reason = "connection closed";
 		try {
