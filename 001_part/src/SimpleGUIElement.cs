@@ -92,6 +92,15 @@ public class SimpleGUIElement : MonoBehaviour
 		initialized = true;
 	}
 	
+	/// <summary>
+	/// A kept element (the config's status text) takes the GUI camera of each newly loaded scene.
+	/// </summary>
+	void OnLevelWasLoaded()
+	{
+		if (initialized)
+			myCam = SimpleGUI.instance.getCamera(guiLayer > 0 ? guiLayer : 0);
+	}
+	
 	//****************************************
 	// Show and hide
 	//****************************************
