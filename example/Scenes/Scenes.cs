@@ -17,6 +17,8 @@ namespace Example
 			EngineHost.RegisterScene(IntroScene.Name, IntroScene.Build);
 			ShopScene.Register();
 			LevelScene.Register();
+			GameKitScenes.Register();
+			MainMenuNet.Register();
 		}
 	}
 }
