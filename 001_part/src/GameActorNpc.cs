@@ -338,6 +338,7 @@ public class GameActorNpc : GameActor {
 		
 		if (controller.isGrounded == true) {
 			timeLastGrounded = Time.time;
+			jumpCount = 0;
 			if (moveY < -3f) {
 				gameModel.queueAnimation(GameModel.ANIM_LAND, .3f);
 			}

@@ -65,6 +65,8 @@ public class GameTriggerPickup : GameTrigger {
 			yield return null;
 		}
 		
+		// back to full size before it goes to the pool, so the next drop taken from it shows
+		myTransform.localScale = startScale;
 		cleanUp();
 	}
 	

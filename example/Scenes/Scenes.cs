@@ -17,6 +17,7 @@ namespace Example
 			EngineHost.RegisterScene(IntroScene.Name, IntroScene.Build);
 			ShopScene.Register();
 			LevelScene.Register();
+			LevelWorld.Register();
 		}
 	}
 }

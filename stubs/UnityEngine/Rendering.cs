@@ -140,6 +140,36 @@ namespace UnityEngine
 
 		// A clone makes its own material copy on first use instead of sharing the original's.
 		protected internal override void AfterClone() { instance = null; }
+
+		bool visible;
+		static Object[] cameras = new Object[0];
+		static int camerasFrame = -1;
+
+		// OnBecameVisible / OnBecameInvisible when the box centre enters or leaves the view of an enabled camera that
+		// draws the object's layer.
+		protected internal override void OnEngineFrame(float deltaTime)
+		{
+			if (camerasFrame != Time.frameCount)
+			{
+				cameras = FindObjectsOfType(typeof(Camera));
+				camerasFrame = Time.frameCount;
+			}
+			bool now = false;
+			foreach (Camera c in cameras)
+			{
+				if (!enabled || !c || !c.enabled || (c.cullingMask & (1 << gameObject.layer)) == 0)
+					continue;
+				Vector3 p = c.WorldToScreenPoint(bounds.center);
+				Rect r = c.pixelRect;
+				if (p.z > 0f && p.x >= r.x && p.x <= r.x + r.width && p.y >= r.y && p.y <= r.y + r.height)
+					now = true;
+			}
+			if (now != visible)
+			{
+				visible = now;
+				SendMessage(now ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+			}
+		}
 	}
 
 	public class MeshRenderer : Renderer
