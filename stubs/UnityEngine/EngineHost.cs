@@ -65,6 +65,7 @@ namespace UnityEngine
 		/// The texts of the boxes OnGUI drew in the last frame.
 		public static string[] GuiBoxes { get { return GUI.s_boxes.ToArray(); } }
 		/// OnApplicationPause(paused) to every active object, as the player sends when the app goes to the background or comes back.
+		public static void SendApplicationPause(bool paused) { ApplicationPause(paused); }
 		public static void ApplicationPause(bool paused)
 		{
 			foreach (GameObject g in s_scene.ToArray())
