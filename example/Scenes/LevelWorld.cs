@@ -10,9 +10,10 @@ namespace Example
 {
 	public static class LevelWorld
 	{
-		/// The NPC a level's goal names, by goal id, built at the given place. A boss's own file sets its entry here
-		/// (GoalNpcs["DwarfBoss"] = BuildDwarf) before the level loads; a goal id without an entry gets a plain chaser
-		/// that carries the id, so every level can be completed.
+		/// What makes the NPC a level's goal names, by goal id, built at the given place (inside the goal area, before
+		/// the "Exit"). A boss's own file sets its entry here (GoalNpcs["DwarfBoss"] = pos => its cut-scene trigger and
+		/// prefab) when it registers; a goal id without an entry gets a spawn point of a plain chaser that carries the
+		/// id, so every level can be completed.
 		public static readonly Dictionary<string, Action<Vector3>> GoalNpcs = new Dictionary<string, Action<Vector3>>();
 
 		/// Where the goal NPCs stand (one every 3 units to the right) and where the second stretch begins.
@@ -68,7 +69,7 @@ namespace Example
 		// ---- 22 pickups and chests ----
 		static void Pickups()
 		{
-			GameObject effect = new GameObject("CoinCollectEffect", typeof(Animation));
+			GameObject effect = new GameObject("CoinCollectEffect", typeof(Animation), typeof(CoinCollectEffect));
 			effect.transform.parent = Camera.main.transform;
 			effect.animation.clip = new AnimationClip("coinSpin", 1f);
 			SceneKit.Obj("CoinSparkle", effect.transform).AddComponent<ParticleEmitter>().emit = false;
@@ -138,16 +139,22 @@ namespace Example
 			Enemy<BasicEnemyJumper>("Warg", new Vector3(149f, 0.05f, 0f), SoundPoolCombatSource.PoolId.WARG);
 			Area("BatArea", 154f, 164f);
 			BasicEnemyFlyer bat = Enemy<BasicEnemyFlyer>("Bat", new Vector3(161f, 3f, 0f), SoundPoolCombatSource.PoolId.BAT);
-			bat.GetComponent<GameActorNpc>().gravity = 0f;
 			bat.gameObject.AddComponent<SpriteShadow>().shadowMaterial = SceneKit.Blank("shadow");
 			Area("PlantArea", 166f, 172f);
 			Enemy<BasicEnemyPlantMonster>("Plant", new Vector3(170f, 0.05f, 0f), SoundPoolCombatSource.PoolId.SHROOM);
 			Area("SpiderArea", 174f, 182f);
 			Enemy<BasicSpider>("Spider", new Vector3(180f, 0.05f, 0f), SoundPoolCombatSource.PoolId.SPIDER).tauntAnim = GameModel.ANIM_TAUNT;
 
-			GameObject spawn = LevelScene.Zone("SpawnPoint", new Vector3(232f, 1f, 0f), new Vector3(1f, 2f, 2f));
+			Spawn("SpawnPoint", new Vector3(232f, 0.05f, 0f), "SpawnedGoblin", "Enemy");
+		}
+
+		/// A spawn point (a body, so the player's near zone triggers it) that makes a chaser with the goal id when the
+		/// player comes near, and again after a game reset.
+		static void Spawn(string name, Vector3 pos, string npcName, string goalId)
+		{
+			GameObject spawn = LevelScene.Zone(name, pos + new Vector3(0f, 1f, 0f), new Vector3(1f, 2f, 2f));
 			spawn.AddComponent<Rigidbody>().isKinematic = true;
-			spawn.AddComponent<SpawnPoint>().spawnList = new[] { EngineHost.Prefab(() => Enemy<BasicEnemy>("SpawnedGoblin", Vector3.zero, SoundPoolCombatSource.PoolId.GOBLIN).gameObject) };
+			spawn.AddComponent<SpawnPoint>().spawnList = new[] { EngineHost.Prefab(() => Enemy<BasicEnemy>(npcName, Vector3.zero, SoundPoolCombatSource.PoolId.UNDEAD, goalId).gameObject) };
 		}
 
 		static void Area(string name, float minX, float maxX)
@@ -168,6 +175,7 @@ namespace Example
 			ActorWeaponMelee claw = SceneKit.Obj(name + "Claw", go.transform).AddComponent<ActorWeaponMelee>();
 			claw.attackInterval = 1.5f;
 			claw.weaponRange = typeof(T) == typeof(BasicEnemyPlantMonster) ? 2.5f : 2f;
+			claw.damage = 2;
 			claw.hitEffectPrefab = LevelScene.Effect("FxClaw");
 			GameActorNpc npc = go.AddComponent<GameActorNpc>();
 			npc.prefabModel = NpcModel(name, typeof(T) == typeof(BasicEnemyPlantMonster));
@@ -315,10 +323,11 @@ namespace Example
 							string id = g.getGoalName();
 							Vector3 pos = new Vector3(x, GoalPlace.y, GoalPlace.z);
 							if (GoalNpcs.ContainsKey(id)) GoalNpcs[id](pos);
-							else Enemy<BasicEnemy>(id, pos, SoundPoolCombatSource.PoolId.UNDEAD, id);
+							else Spawn("GoalSpawn" + i, pos, id, id);
 						}
 					}
 				}
+			Area("GoalArea", GoalPlace.x - 3f, GoalPlace.x + 12f);
 			LevelScene.Zone("Exit", new Vector3(265f, 2f, 0f), new Vector3(1f, 4f, 2f)).AddComponent<TriggerLocation>().locationId = "Exit";
 		}
 
