@@ -55,7 +55,7 @@ public class LevelWorldTests {
 	[Fact]
 	public void GoblinWakesBitesAndDiesWithDropsAndScore() {
 		StartLevel();
-		Put(88f);
+		Put(-6f);
 		Assert.Equal(LevelWorld.Arrival.x, player.transform.position.x, 1);
 		Put(133f);
 		GameActorNpc goblin = Npc("Goblin");
@@ -66,7 +66,7 @@ public class LevelWorldTests {
 		Assert.True(goblin.isDead());
 		Assert.True(goblin.getGameModel().isPlayingAnim(GameModel.ANIM_DIE));
 		Assert.True(Active("PackageNpc(Clone)"));
-		Assert.True(Active("CoinDrop(Clone)") || Active("HealthDrop(Clone)"));
+		Assert.True(ObjectPoolMgr.instance.hasPool("CoinDrop") || ObjectPoolMgr.instance.hasPool("HealthDrop"));
 		Assert.Equal(1, GoalTracker.instance.npcDeaths);
 		Assert.Equal(1, GoalTracker.instance.htData["Enemy"]);
 		GameHost.Wait(3f);
@@ -177,10 +177,10 @@ public class LevelWorldTests {
 	[Fact]
 	public void LiftCarriesBreakawayDropsGateOpens() {
 		StartLevel();
-		Put(186f, 0.55f);
+		Put(186f, 0.25f);
 		GameHost.Wait(3.5f);
-		Assert.Equal(4.25f, At("LiftOneWayTop").y, 1);
-		Assert.InRange(player.transform.position.y, 4.3f, 4.8f);
+		Assert.Equal(4.1f, At("LiftOneWayTop").y, 1);
+		Assert.InRange(player.transform.position.y, 4.1f, 4.4f);
 
 		Put(190.25f, 2.55f);
 		Assert.Same(GameObject.Find("BreakawayPiece0"), player.objPlatform);

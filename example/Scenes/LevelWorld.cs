@@ -55,10 +55,10 @@ namespace Example
 			far.AddComponent<FollowTransformPos>();
 		}
 
-		/// A doorway after the course leads to the second stretch with its own ground and walls.
+		/// A doorway left of the start leads to the second stretch with its own ground and walls.
 		static void Stretch()
 		{
-			GameObject door = LevelScene.Zone("Doorway", new Vector3(88f, 1.5f, 0f), new Vector3(1f, 3f, 2f));
+			GameObject door = LevelScene.Zone("Doorway", new Vector3(-6f, 1.5f, 0f), new Vector3(1f, 3f, 2f));
 			door.AddComponent<Doorway>().destination = SceneKit.Obj("DoorwayExit");
 			door.GetComponent<Doorway>().destination.transform.position = Arrival;
 			LevelScene.Solid("Ground2", new Vector3(195f, -0.5f, 0f), new Vector3(162f, 1f, 10f));
@@ -208,11 +208,11 @@ namespace Example
 		// ---- 24 level props ----
 		static void Props()
 		{
-			GameObject lift = LevelScene.Zone("LiftOneWay", new Vector3(186f, 0.75f, 0f), new Vector3(3f, 1f, 3f));
+			GameObject lift = LevelScene.Zone("LiftOneWay", new Vector3(186f, 0.7f, 0f), new Vector3(3f, 1f, 3f));
 			lift.AddComponent<MovingPlatformOneWay>().moveTime = 3f;
-			LevelScene.Solid("LiftOneWayTop", new Vector3(186f, 0.25f, 0f), new Vector3(3f, 0.5f, 3f), EtGameMgr.LAYER_MOVING_PLATFORM).transform.parent = lift.transform;
+			LevelScene.Solid("LiftOneWayTop", new Vector3(186f, 0.1f, 0f), new Vector3(3f, 0.2f, 3f), EtGameMgr.LAYER_MOVING_PLATFORM).transform.parent = lift.transform;
 			lift.GetComponent<MovingPlatformOneWay>().tPosTarget = SceneKit.Obj("LiftOneWayEnd").transform;
-			lift.GetComponent<MovingPlatformOneWay>().tPosTarget.position = new Vector3(186f, 4.75f, 0f);
+			lift.GetComponent<MovingPlatformOneWay>().tPosTarget.position = new Vector3(186f, 4.7f, 0f);
 
 			GameObject breakaway = LevelScene.Zone("BreakawayPlatform", new Vector3(191f, 3f, 0f), new Vector3(3f, 1f, 2f));
 			BreakawayPlatform bp = breakaway.AddComponent<BreakawayPlatform>();
@@ -251,7 +251,7 @@ namespace Example
 			tp.cameraShake = new Vector2(0.5f, 1f);
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject rock = LevelScene.Solid("Rock" + i, new Vector3(221f + i, 6f + i, 0f), new Vector3(0.8f, 0.8f, 0.8f), 0);
+				GameObject rock = LevelScene.Solid("Rock" + i, new Vector3(221f + i, 6f + i, 2f), new Vector3(0.8f, 0.8f, 0.8f), 0);
 				rock.transform.parent = rockfall.transform;
 				rock.AddComponent<Rigidbody>();
 				rock.AddComponent<AudioSource>().clip = new AudioClip("rock", 0.5f);
@@ -284,14 +284,15 @@ namespace Example
 			return go;
 		}
 
-		/// A rolling boulder: a body with a solid sphere and a child trigger that hurts the player; back in the pool
-		/// after 4 s.
+		/// A rolling boulder: a body with a solid sphere (on the loot layer, which does not block players and enemies)
+		/// and a child trigger that hurts the player; back in the pool after 4 s.
 		static GameObject Boulder()
 		{
 			return EngineHost.Prefab(() =>
 			{
 				GameObject go = new GameObject("Boulder", typeof(Rigidbody), typeof(SphereCollider), typeof(MeshRenderer));
 				go.GetComponent<MeshRenderer>().material = SceneKit.Blank("Boulder");
+				go.layer = LevelScene.LayerPackage;
 				GameObject hit = new GameObject("BoulderHit");
 				hit.transform.parent = go.transform;
 				hit.AddComponent<SphereCollider>().isTrigger = true;
