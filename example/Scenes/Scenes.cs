@@ -19,6 +19,7 @@ namespace Example
 			LevelScene.Register();
 			GameKitScenes.Register();
 			MainMenuNet.Register();
+			LevelWorld.Register();
 		}
 	}
 }
