@@ -51,7 +51,7 @@ public class BossDarkLord : BasicEnemy
 			
 			this.ignoreCollisionsWithPlayer();
 			
-			print("initialized sea serpent: " + this.gameObject.name);
+			print("initialized dark lord: " + this.gameObject.name);
 		}
 	}
 	

@@ -44,11 +44,11 @@ public class EnemyWaveMgr : GameBehaviour {
 		this.txtKills.setText("Enemies: " + (totalNpcDeaths + GoalTracker.instance.npcDeaths));
 		
 		// The tracker's kills are banked and zeroed before advancing, so a kill is never counted
-		// twice. Advancing past the last wave indexes beyond the array.
+		// twice. After the last wave, the last wave runs again.
 		if(enemyWaves[currentIndex].isDone() == true) {
 			totalNpcDeaths += GoalTracker.instance.npcDeaths;
 			GoalTracker.instance.npcDeaths = 0;
-			this.setCurrentWave(currentIndex+1);
+			this.setCurrentWave(Mathf.Min(currentIndex+1, enemyWaves.Length-1));
 		}
 	}
 	

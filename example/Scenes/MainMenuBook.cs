@@ -55,7 +55,7 @@ namespace Example
 			SceneKit.Button(waiting, "BtnOpenBook", "Open the book", null, 0f, 0.2f).gameObject.AddComponent<BtnOpenBook>().bookMgr = book;
 		}
 
-		static void Quad(string name, string tag, float x, float y, Vector2 size)
+		public static void Quad(string name, string tag, float x, float y, Vector2 size)
 		{
 			SimpleQuad q = SceneKit.Obj(name, null, tag).AddComponent<SimpleQuad>();
 			q.relPos = new Vector2(x, y);
@@ -66,7 +66,7 @@ namespace Example
 		}
 
 		/// A camera move (AnimateTransform) to a view point.
-		static void View(string name, Transform cam, Vector3 at)
+		public static void View(string name, Transform cam, Vector3 at)
 		{
 			AnimateTransform anim = SceneKit.Obj(name).AddComponent<AnimateTransform>();
 			anim.time = 1f;

@@ -20,6 +20,9 @@ namespace Example
 			GameKitScenes.Register();
 			MainMenuNet.Register();
 			LevelWorld.Register();
+			Bosses.Register();
+			SurvivalScene.Register();
+			ConclusionScene.Register();
 		}
 	}
 }
