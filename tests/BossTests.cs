@@ -126,9 +126,7 @@ public class BossTests {
 		GameHost.Wait(6.8f);
 		Assert.Equal(BossRockGolem.STATE_FIGHT, golem.state);
 		Assert.True(Vector3.Distance(rockAt, rock.position) > 1f);
-		float gx = golem.transform.position.x;
-		GameHost.Wait(1f);
-		Assert.True(golem.transform.position.x < gx - 1f); // walks in on the player
+		Assert.True(golem.transform.position.x < X("RockGolemMark") - 1f); // walks in on the player
 
 		BossLichKing lich = Enter<BossLichKing>("Graveyard2", "CutSceneLichKing", 5.5f);
 		Assert.Equal(BossLichKing.STATE_FIGHT, lich.state);

@@ -13,7 +13,7 @@ using Xunit;
 public class LevelWorldTests {
 	static GameActorPlayerLocal player;
 
-	static void StartLevel(int chapter = 0, int scene = 0) {
+	static void StartLevel(int chapter = 0, int scene = 0, Action beforePlay = null) {
 		GameHost.Start(GameHost.NewDataFolder());
 		GameHost.Wait(0.5f);
 		GameHost.Tap("BtnSinglePlayer");
@@ -23,6 +23,7 @@ public class LevelWorldTests {
 		GameConfig.instance.character = "Warrior";
 		GameConfig.instance.chapterIndex = chapter;
 		GameConfig.instance.sceneIndex = scene;
+		if (beforePlay != null) beforePlay();
 		GameConfig.instance.playChapter();
 		GameHost.Wait(1.2f);
 		player = (GameActorPlayerLocal)UnityEngine.Object.FindObjectOfType(typeof(GameActorPlayerLocal));
@@ -244,7 +245,7 @@ public class LevelWorldTests {
 	// ---- 25 level complete ----
 	[Fact]
 	public void GoalNpcKilledShowsSummaryAddsCoinsAndOkLoadsTheMenu() {
-		StartLevel();
+		StartLevel(0, 0, () => LevelWorld.GoalNpcs.Remove("DwarfBoss")); // the plain goal NPC, not the boss with its cut scene
 		GameVarMgr.setInt(GameConfig.VAR_EVERCOINS, 100);
 		Put(121f);
 		Put(248f);
@@ -302,7 +303,8 @@ public class LevelWorldTests {
 			GameHost.Wait(0.1f);
 			int npcs = 0;
 			foreach (GameGoal g in TaleGoals(level))
-				npcs += g is GameGoalNpcDeadMulti ? ((GameGoalNpcDeadMulti)g).count : g is GameGoalNpcDead ? 1 : 0;
+				if (!LevelWorld.GoalNpcs.ContainsKey(g.getGoalName())) // bosses come with their cut scenes
+					npcs += g is GameGoalNpcDeadMulti ? ((GameGoalNpcDeadMulti)g).count : g is GameGoalNpcDead ? 1 : 0;
 			int spawns = 0;
 			foreach (SpawnPoint s in (SpawnPoint[])UnityEngine.Object.FindObjectsOfType(typeof(SpawnPoint)))
 				if (s.name.StartsWith("GoalSpawn")) spawns++;

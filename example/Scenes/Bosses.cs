@@ -62,14 +62,14 @@ namespace Example
 			}
 		}
 
-		/// The golem waits behind a wall of rocks that the cut scene blows apart.
+		/// The golem waits in front of a wall of rocks that the cut scene blows apart behind it.
 		static void Golem(Vector3 pos)
 		{
 			CutSceneRockGolem cut = Trigger<CutSceneRockGolem>("CutSceneRockGolem", pos);
 			cut.tGolemPosition = Mark("RockGolemMark", pos);
-			cut.rockExploder = LevelScene.ExploderWall(pos - new Vector3(3f, 0f, 0f));
+			cut.rockExploder = LevelScene.ExploderWall(pos + new Vector3(3f, 0f, 0f));
 			cut.rockExploder.name = "GolemRocks";
-			Boss<BossRockGolem>("RockGolem", SoundPoolCombatSource.PoolId.GOLEM, pos + new Vector3(2f, 0f, 0f)).useCharge = true;
+			Boss<BossRockGolem>("RockGolem", SoundPoolCombatSource.PoolId.GOLEM, pos).useCharge = true;
 		}
 
 		static void Lich(Vector3 pos)

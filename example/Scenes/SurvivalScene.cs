@@ -24,7 +24,7 @@ namespace Example
 			MenuOptions.On<BtnRestartSurvival>(SceneKit.Button(summary, "BtnRestartSurvival", "Restart", null, 0f, 0.1f));
 			mgr.elemSummary = summary;
 
-			Transform[] spawns = { Spot("SpawnLeft", -8f), Spot("SpawnRight", 16f) };
+			Transform[] spawns = { Spot("SpawnLeft", -3.5f), Spot("SpawnRight", 16f) };
 			GameObject goblin = EngineHost.Prefab(() => LevelWorld.Enemy<BasicEnemy>("SurvivalGoblin", Vector3.zero, SoundPoolCombatSource.PoolId.GOBLIN).gameObject);
 			mgr.enemyWaves = new[] { Wave("Wave1", 2, 1, spawns, goblin), Wave("Wave2", 4, 2, spawns, goblin) };
 		}
