@@ -17,9 +17,12 @@ namespace Example
 			EngineHost.RegisterScene(IntroScene.Name, IntroScene.Build);
 			ShopScene.Register();
 			LevelScene.Register();
-			LevelWorld.Register();
 			GameKitScenes.Register();
 			MainMenuNet.Register();
+			LevelWorld.Register();
+			Bosses.Register();
+			SurvivalScene.Register();
+			ConclusionScene.Register();
 		}
 	}
 }
