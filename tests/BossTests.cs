@@ -13,12 +13,7 @@ public class BossTests {
 
 	/// <summary>The menu path to a game in PLAY, then the level (by GameConfig.playChapter when level is null).</summary>
 	static void Play(string level, Action beforePlay = null) {
-		GameHost.Start(GameHost.NewDataFolder());
-		GameHost.Wait(0.5f);
-		GameHost.Tap("BtnSinglePlayer");
-		GameHost.Tap("BtnNew");
-		GameHost.Tap("BtnSlot1");
-		GameHost.Wait(1.2f);
+		GameHost.NewGame();
 		if (beforePlay != null) beforePlay();
 		if (level == null) GameConfig.instance.playChapter(); else Application.LoadLevel(level);
 		GameHost.Wait(1.2f);

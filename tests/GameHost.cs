@@ -17,7 +17,6 @@ static class GameHost {
 	/// <summary>Reset, data folder, every scene registered, the first scene loaded; no frame run yet.</summary>
 	public static void Start(string dataFolder, bool editor = false) {
 		EngineHost.Reset();
-		InputHandler.useTouches = true; // the game's statics as a fresh start has them
 		EtGameMgr.gameMode = EtGameMgr.EtGameMode.LOCAL_CLIENT;
 		EngineHost.DataFolder = dataFolder;
 		EngineHost.IsEditor = editor;
@@ -26,6 +25,16 @@ static class GameHost {
 		Console.SetOut(Log);
 		Scenes.RegisterAll();
 		EngineHost.LoadFirstScene(Scenes.First);
+	}
+
+	/// <summary>A fresh start, then the menu path to a new game: Single Player, New, slot 1, on to the shop.</summary>
+	public static void NewGame() {
+		Start(NewDataFolder());
+		Wait(0.5f);
+		Tap("BtnSinglePlayer");
+		Tap("BtnNew");
+		Tap("BtnSlot1");
+		Wait(1.2f);
 	}
 
 	public static void Wait(float seconds) { Program.Wait(seconds); }

@@ -13,12 +13,7 @@ public class LevelPlayerTests {
 	static GameActorPlayerLocal player;
 
 	static GameActorPlayerLocal StartLevel(string character = "Warrior", Action beforePlay = null) {
-		GameHost.Start(GameHost.NewDataFolder());
-		GameHost.Wait(0.5f);
-		GameHost.Tap("BtnSinglePlayer");
-		GameHost.Tap("BtnNew");
-		GameHost.Tap("BtnSlot1");
-		GameHost.Wait(1.2f);
+		GameHost.NewGame();
 		GameConfig.instance.character = character;
 		if (beforePlay != null) beforePlay();
 		GameConfig.instance.playChapter();

@@ -14,12 +14,7 @@ public class LevelWorldTests {
 	static GameActorPlayerLocal player;
 
 	static void StartLevel(int chapter = 0, int scene = 0, Action beforePlay = null) {
-		GameHost.Start(GameHost.NewDataFolder());
-		GameHost.Wait(0.5f);
-		GameHost.Tap("BtnSinglePlayer");
-		GameHost.Tap("BtnNew");
-		GameHost.Tap("BtnSlot1");
-		GameHost.Wait(1.2f);
+		GameHost.NewGame();
 		GameConfig.instance.character = "Warrior";
 		GameConfig.instance.chapterIndex = chapter;
 		GameConfig.instance.sceneIndex = scene;
