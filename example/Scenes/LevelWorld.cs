@@ -1,7 +1,7 @@
 // What the player meets in every level beyond the base course: the near/far triggers that follow the player, a
-// doorway to a second stretch (x 115-275) with coins, a chest, the five enemy kinds, the level props, the NPCs the
-// level's goals name and the "Exit"; the coin counter, the level-complete summary, the tutorial (Tavern) and two
-// debug buttons in the pause menu.
+// doorway to a second stretch (x 115-275) with coins, a chest, the five enemy kinds, the level props, health
+// pickups, the NPCs the level's goals name and the "Exit"; the coin counter, the level-complete summary, the tutorial
+// (Tavern) and two debug buttons in the pause menu.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -87,6 +87,13 @@ namespace Example
 			c.audioLoot = new AudioClip("chestLoot", 0.5f);
 			SceneKit.Obj("ChestLid", chest.transform).AddComponent<MeshRenderer>().material = SceneKit.Blank("ChestLid");
 			SceneKit.Obj("ChestSparkle", chest.transform).AddComponent<ParticleEmitter>().emit = false;
+
+			foreach (float x in new[] { 212f, 234f })
+			{
+				GameTriggerPickupHealth health = LevelScene.Zone("HealthPickup" + x, new Vector3(x, 0.5f, 0f), new Vector3(0.8f, 0.8f, 1f)).AddComponent<GameTriggerPickupHealth>();
+				health.timeToLive = 0f;
+				health.pickupEffect = LevelScene.Effect("FxPickup");
+			}
 		}
 
 		static GameTriggerPickupCoin Coin(GameObject go, float timeToLive)
