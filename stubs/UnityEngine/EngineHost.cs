@@ -140,7 +140,7 @@ namespace UnityEngine
 			return false;
 		}
 
-		/// Destroys everything without messages and clears scenes, resources, time, input and queues.
+		/// Destroys everything without messages and clears scenes, resources, time, input and queues; reseeds Random.
 		public static void Reset()
 		{
 			foreach (GameObject g in s_scene) { g.m_destroyed = true; foreach (Component c in g.m_comps) c.m_destroyed = true; }
@@ -156,6 +156,7 @@ namespace UnityEngine
 			SetScreenSize(960, 640);
 			PlayerPrefs.Forget();
 			Physics.Reset();
+			Random.Seed(0); // a reset run repeats itself
 		}
 
 		// ---- the frame ----
