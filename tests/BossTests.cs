@@ -61,7 +61,7 @@ public class BossTests {
 		float jump = boss.timeNextJump;
 		GameHost.Wait(3f);
 		Assert.True(boss.timeNextJump > jump); // it jumped and planned the next one
-		boss.getNpc().applyDamage(-40);
+		boss.getNpc().applyDamage(-24);
 		GameHost.Wait(1.5f);
 		Assert.Equal(60, Bar().varPercent);
 		boss.getNpc().applyDamage(-1000);

@@ -105,7 +105,7 @@ namespace Example
 		{
 			T boss = LevelWorld.Enemy<T>(id, pos, sounds, id);
 			GameActorNpc npc = boss.GetComponent<GameActorNpc>();
-			npc.maxHealth = 100;
+			npc.maxHealth = 60;
 			npc.neverSleep = true;
 			ActorWeapon claw = npc.GetComponentInChildren<ActorWeapon>();
 			claw.weaponRange = 2.5f;
