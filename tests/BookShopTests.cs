@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -14,16 +13,8 @@ public class BookShopTests {
 
 	/// <summary>A first start with a new save, at the main menu once "GuiBookWaiting" shows.</summary>
 	static void FreshMenu(bool editor = false, RuntimePlatform platform = RuntimePlatform.IPhonePlayer) {
-		// One test process is many player starts: the store plug-ins' static events would still hold the
-		// listeners of earlier starts, whose objects were dropped without OnDestroy; InputHandler's static
-		// touch switch is set once per process.
-		foreach (Type t in new[] { typeof(StoreKitManager), typeof(GoogleIABManager) })
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 		GameHost.Start(GameHost.NewDataFolder(), editor);
-		InputHandler.useTouches = true;  // set once per process, off after an editor start
 		EngineHost.Platform = platform;
-		EtGameMgr.gameMode = EtGameMgr.EtGameMode.LOCAL_CLIENT;
 		GameHost.Wait(0.5f);
 		// The game's own reset (BtnReset): the unlock and tier registries are static and outlive a start.
 		new GameObject("Reset").AddComponent<BtnReset>().onEvent(null);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Example;
 using UnityEngine;
 
@@ -17,6 +18,11 @@ static class GameHost {
 	/// <summary>Reset, data folder, every scene registered, the first scene loaded; no frame run yet.</summary>
 	public static void Start(string dataFolder, bool editor = false) {
 		EngineHost.Reset();
+		// One test process is many player starts: the store plug-ins' static events would still hold the
+		// listeners of earlier starts, whose objects were dropped without OnDestroy.
+		foreach (Type t in new[] { typeof(StoreKitManager), typeof(GoogleIABManager) })
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 		EtGameMgr.gameMode = EtGameMgr.EtGameMode.LOCAL_CLIENT;
 		EngineHost.DataFolder = dataFolder;
 		EngineHost.IsEditor = editor;

@@ -24,6 +24,7 @@ public class GuiTests {
 	/// frames SimpleGUI needs before it takes input (Start, the first show/hide pass, two idle frames).</summary>
 	static void LoadGui(Action addElements) {
 		EngineHost.Reset();
+		InputHandler.useTouches = true; // static in game code: an earlier editor start turns it off
 		EngineHost.RegisterScene("Gui", () => {
 			GameObject cam = new GameObject("Main Camera");
 			cam.tag = "MainCamera";

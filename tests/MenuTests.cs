@@ -157,35 +157,30 @@ public class MenuTests {
 
 	[Fact]
 	public void EditorReportsFinishAtOnceAndAFullOneShowsTheUnlockFor3Seconds() {
-		try {
-			Menu(null, true);
-			GameConfig config = GameConfig.instance;
-			config.reportAchievement(GameConfig.AchievementId.ShowMeMoney, 0);
-			config.reportAchievement(GameConfig.AchievementId.AllOutfits, 50);
-			config.reportAchievement(GameConfig.AchievementId.AllOutfits, 20);
-			Assert.Equal(50, GameVarMgr.getInt("AllOutfits"));
-			Assert.Equal(50, GameVarMgr.getInt("AllOutfits_Finished"));
-			Assert.Equal(0, GameVarMgr.getInt("ShowMeMoney"));
-			GameHost.Wait(1.2f);
-			Assert.False(GameHost.Shown("GuiAchievement"));
+		Menu(null, true);
+		GameConfig config = GameConfig.instance;
+		config.reportAchievement(GameConfig.AchievementId.ShowMeMoney, 0);
+		config.reportAchievement(GameConfig.AchievementId.AllOutfits, 50);
+		config.reportAchievement(GameConfig.AchievementId.AllOutfits, 20);
+		Assert.Equal(50, GameVarMgr.getInt("AllOutfits"));
+		Assert.Equal(50, GameVarMgr.getInt("AllOutfits_Finished"));
+		Assert.Equal(0, GameVarMgr.getInt("ShowMeMoney"));
+		GameHost.Wait(1.2f);
+		Assert.False(GameHost.Shown("GuiAchievement"));
 
-			config.reportAchievement(GameConfig.AchievementId.ShowMeMoney, 100);
-			Assert.Equal(100, GameVarMgr.getInt("ShowMeMoney_Finished"));
-			GameHost.Wait(1.1f);
-			Assert.True(GameHost.Shown("GuiAchievement"));
-			Assert.Equal("Achievement Unlocked", GameObject.FindGameObjectWithTag("GuiAchievement").GetComponent<SimpleText>().text);
-			GameHost.Wait(3f);
-			Assert.False(GameHost.Shown("GuiAchievement"));
+		config.reportAchievement(GameConfig.AchievementId.ShowMeMoney, 100);
+		Assert.Equal(100, GameVarMgr.getInt("ShowMeMoney_Finished"));
+		GameHost.Wait(1.1f);
+		Assert.True(GameHost.Shown("GuiAchievement"));
+		Assert.Equal("Achievement Unlocked", GameObject.FindGameObjectWithTag("GuiAchievement").GetComponent<SimpleText>().text);
+		GameHost.Wait(3f);
+		Assert.False(GameHost.Shown("GuiAchievement"));
 
-			// Android neither stores nor reports.
-			EngineHost.Platform = RuntimePlatform.Android;
-			config.reportAchievement(GameConfig.AchievementId.DarkLord, 100);
-			Assert.Equal(0, GameVarMgr.getInt("DarkLord"));
-			Assert.Empty(EngineHost.Errors);
-		}
-		finally {
-			InputHandler.useTouches = true;
-		}
+		// Android neither stores nor reports.
+		EngineHost.Platform = RuntimePlatform.Android;
+		config.reportAchievement(GameConfig.AchievementId.DarkLord, 100);
+		Assert.Equal(0, GameVarMgr.getInt("DarkLord"));
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	/// <summary>JOBS 12: applied settings are read back by the next start; pause and quit save too.</summary>
@@ -302,16 +297,11 @@ public class MenuTests {
 	/// <summary>JOBS 34: as the editor the debug GUI shows the time scale; on a device the component removes itself.</summary>
 	[Fact]
 	public void EditorShowsTheTimeScaleDeviceDropsTheDebugGui() {
-		try {
-			Menu(null, true);
-			Assert.Contains("TimeScale: 1.00", EngineHost.GuiBoxes);
-			Time.timeScale = 0.5f;
-			GameHost.Wait(0.1f);
-			Assert.Contains("TimeScale: 0.50", EngineHost.GuiBoxes);
-		}
-		finally {
-			InputHandler.useTouches = true;
-		}
+		Menu(null, true);
+		Assert.Contains("TimeScale: 1.00", EngineHost.GuiBoxes);
+		Time.timeScale = 0.5f;
+		GameHost.Wait(0.1f);
+		Assert.Contains("TimeScale: 0.50", EngineHost.GuiBoxes);
 		Menu();
 		Assert.Null(Object.FindObjectOfType(typeof(EvertalesDebug)));
 		Assert.Empty(EngineHost.GuiBoxes);
