@@ -53,6 +53,7 @@ namespace Example
 				case "show": Show(Console.Out); break;
 				case "tap": Tap(arg); break;
 				case "click": EngineHost.ClickButton(arg); Step(); break;
+				case "slide": EngineHost.SetSlider(Num(arg)); Step(); break;
 				case "pause": case "resume": EngineHost.SendApplicationPause(w[0].ToLowerInvariant() == "pause"); Step(); break;
 				case "pos": GameObject g = GameObject.Find(arg); Console.WriteLine(arg + (g != null ? " at " + g.transform.position : ": no active object")); break;
 				case "key":
@@ -66,7 +67,7 @@ namespace Example
 					if (xy.Length != 2) { Console.WriteLine("usage: " + w[0] + " X Y"); break; }
 					Touch(w[0] == "down" ? TouchPhase.Began : w[0] == "move" ? TouchPhase.Moved : TouchPhase.Ended, new Vector2(Num(xy[0]), Num(xy[1])));
 					break;
-				default: Console.WriteLine("commands: tap NAME | down X Y | move X Y | up X Y | key KEYCODE | click LABEL | pause | resume | pos NAME | wait SECONDS | show | quit"); break;
+				default: Console.WriteLine("commands: tap NAME | down X Y | move X Y | up X Y | key KEYCODE | click LABEL | slide VALUE | pause | resume | pos NAME | wait SECONDS | show | quit"); break;
 			}
 			return true;
 		}

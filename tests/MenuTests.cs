@@ -117,9 +117,12 @@ public class MenuTests {
 		GameVarMgr.setInt("Inconceivable", 100);
 		GameVarMgr.setInt(GameConfig.VAR_DIFFICULTY, 2);
 		GameVarMgr.saveGameVars();
+		GameConfig.instance.chapterIndex = 1;
+		GameConfig.instance.sceneIndex = 1;
 
 		GameHost.Tap("BtnOptions");
 		GameHost.Tap("BtnReset");
+		Assert.Equal(0, GameConfig.instance.chapterIndex + GameConfig.instance.sceneIndex);
 		Assert.Equal(0, PlayerPrefs.GetInt(GameConfig.VAR_EVERCOINS));
 		Assert.Equal(0, PlayerPrefs.GetInt("Inconceivable"));
 		Assert.Equal(2, PlayerPrefs.GetInt(GameConfig.VAR_DIFFICULTY));
@@ -294,13 +297,14 @@ public class MenuTests {
 		GameHost.Wait(0.2f);
 	}
 
-	/// <summary>JOBS 34: as the editor the debug GUI shows the time scale; on a device the component removes itself.</summary>
+	/// <summary>JOBS 34: as the editor the debug GUI's slider sets the time scale it shows; on a device the component removes itself.</summary>
 	[Fact]
 	public void EditorShowsTheTimeScaleDeviceDropsTheDebugGui() {
 		Menu(null, true);
 		Assert.Contains("TimeScale: 1.00", EngineHost.GuiBoxes);
-		Time.timeScale = 0.5f;
+		EngineHost.SetSlider(0.5f);
 		GameHost.Wait(0.1f);
+		Assert.Equal(0.5f, Time.timeScale);
 		Assert.Contains("TimeScale: 0.50", EngineHost.GuiBoxes);
 		Menu();
 		Assert.Null(Object.FindObjectOfType(typeof(EvertalesDebug)));

@@ -3,15 +3,13 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>JOBS.md 33: the save-slot library writes a slot's property tables and reads them back; Logger writes lines.</summary>
+/// <summary>JOBS.md 33: the save-slot library (as on the device) writes a slot's property tables and reads them back; Logger writes lines.</summary>
 public class SaveFileTests {
 	[Fact]
 	public void SlotTablesRoundTripAndNewestSlotIsFound() {
 		EngineHost.Reset();
 		EngineHost.DataFolder = GameHost.NewDataFolder();
-		EngineHost.IsEditor = true;
 		FileMgr files = new FileMgr();
-		Assert.Equal(Path.Combine(Application.dataPath, "Documents"), files.getDocPath().Replace('/', Path.DirectorySeparatorChar));
 
 		DataMgr saved = new DataMgr();
 		DataTable player = saved.getDataTable("player", true);

@@ -6,6 +6,7 @@ public class BtnReset : SimpleEventHandler {
 	public override void onEvent (SimpleGUIElement elem)
 	{
 		GameVarMgr.resetVars();
+		GameConfig.instance.loadProgress();
 		CharacterInfo.resetData();
 		
 		// After the reset, this tale is unlocked and saved so play can start again.

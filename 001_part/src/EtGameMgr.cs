@@ -264,6 +264,7 @@ public class EtGameMgr : GameMgr
 		// The first server-time message starts the client's clock sync once the game unfreezes.
 		GameMsgUtil.packServerTime(msgOutStart, Time.time, GameConfig.instance.clientPing, false); 
 		NetMgr.instance.sendOutStream(msgOutStart, true); 
+		StartCoroutine(updateNetTime()); 
 		
 		yield return null; 
 	} 

@@ -21,13 +21,15 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return s_platform; } }
 		public static string loadedLevelName { get { return s_loadedLevelName; } }
 
-		/// Like a device's bundle: <data folder>/Game.app/Data, so "/../../Documents" is <data folder>/Documents.
+		/// Like a device's bundle: <data folder>/Game.app/Data, so "/../../Documents" is <data folder>/Documents,
+		/// which a device's app always has; the editor's Data/Documents is made too.
 		public static string dataPath
 		{
 			get
 			{
 				string p = Path.Combine(EngineHost.DataFolder, "Game.app", "Data");
 				Directory.CreateDirectory(Path.Combine(p, "Documents"));
+				Directory.CreateDirectory(Path.Combine(EngineHost.DataFolder, "Documents"));
 				return p;
 			}
 		}

@@ -37,6 +37,7 @@ namespace UnityEngine
 		static HashSet<KeyCode> s_nextKeys = new HashSet<KeyCode>();
 		static bool[] s_nextMouse = new bool[3];
 		static HashSet<string> s_nextClicks = new HashSet<string>();
+		static float? s_nextSlider;
 		static string s_dataFolder;
 
 		/// Exceptions thrown by game code inside messages, coroutines and invokes (logged, then the frame goes on).
@@ -62,6 +63,8 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down) { if (down) s_nextKeys.Add(key); else s_nextKeys.Remove(key); }
 		/// GUI.Button(rect, label) answers true during the next frame.
 		public static void ClickButton(string label) { s_nextClicks.Add(label); }
+		/// A GUILayout.HorizontalSlider dragged to this value (kept within its ends) during the next frame.
+		public static void SetSlider(float value) { s_nextSlider = value; }
 		/// The texts of the boxes OnGUI drew in the last frame.
 		public static string[] GuiBoxes { get { return GUI.s_boxes.ToArray(); } }
 		/// The application going to the background (true) or coming back (false): OnApplicationPause to every
@@ -151,7 +154,7 @@ namespace UnityEngine
 			Time.s_timeScale = 1f; Time.s_fixedDeltaTime = 0.02f;
 			s_nextTouches.Clear(); s_nextKeys.Clear(); s_nextMouse = new bool[3]; s_nextClicks.Clear();
 			Input.s_touches.Clear(); Input.s_keys.Clear(); Input.s_keysBefore.Clear(); Input.s_mouse = new bool[3]; Input.s_mouseBefore = new bool[3];
-			Input.mousePosition = Vector3.zero; GUI.s_clicks.Clear(); GUI.s_boxes.Clear();
+			Input.mousePosition = Vector3.zero; GUI.s_clicks.Clear(); GUI.s_boxes.Clear(); GUI.s_slider = s_nextSlider = null;
 			Application.s_isEditor = false; Application.s_platform = RuntimePlatform.IPhonePlayer; Application.s_loadedLevelName = "";
 			SetScreenSize(960, 640);
 			PlayerPrefs.Forget();
@@ -168,6 +171,7 @@ namespace UnityEngine
 			Input.s_keysBefore = Input.s_keys; Input.s_keys = new HashSet<KeyCode>(s_nextKeys);
 			Input.s_mouseBefore = Input.s_mouse; Input.s_mouse = (bool[])s_nextMouse.Clone();
 			GUI.s_clicks = s_nextClicks; s_nextClicks = new HashSet<string>();
+			GUI.s_slider = s_nextSlider; s_nextSlider = null;
 
 			Time.frameCount++;
 			Time.realtimeSinceStartup += dt;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: immediate-mode GUI (GUI.Button answers the host's clicks by label; boxes are kept for the host; layout does nothing).
+// Stand-in for the Unity engine: immediate-mode GUI (GUI.Button answers the host's clicks by label, a slider the value the host set; boxes are kept for the host; layout does nothing).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		internal static HashSet<string> s_clicks = new HashSet<string>();
 		internal static List<string> s_boxes = new List<string>();
+		internal static float? s_slider;
 		/// True when the host clicked the button with this label for this frame.
 		public static bool Button(Rect position, string text) { return text != null && s_clicks.Contains(text); }
 	}
@@ -20,6 +21,9 @@ namespace UnityEngine
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
 		public static void EndHorizontal() { }
 		public static void Box(string text, params GUILayoutOption[] options) { GUI.s_boxes.Add(text); }
-		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
+		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
+		{
+			return GUI.s_slider.HasValue ? Mathf.Clamp(GUI.s_slider.Value, leftValue, rightValue) : value;
+		}
 	}
 }
