@@ -54,7 +54,7 @@ namespace Example
 				case "tap": Tap(arg); break;
 				case "click": EngineHost.ClickButton(arg); Step(); break;
 				case "pause": case "resume": EngineHost.SendApplicationPause(w[0].ToLowerInvariant() == "pause"); Step(); break;
-				case "pos": GameObject g = GameObject.Find(arg); Console.WriteLine(arg + (g != null ? " at " + g.transform.position : ": no active object")); break;
+				case "pos": Pos(arg); break;
 				case "key":
 					KeyCode key;
 					if (!Enum.TryParse(arg, true, out key)) { Console.WriteLine("unknown key: " + arg); break; }
@@ -142,6 +142,16 @@ namespace Example
 					+ (t != null ? " \"" + t.text + "\"" : ""));
 			}
 			foreach (string box in EngineHost.GuiBoxes) o.WriteLine("  GUI box \"" + box + "\"");
+		}
+
+		/// An object's world position; for a GUI mesh also its size (world units) and tint.
+		static void Pos(string name)
+		{
+			GameObject g = GameObject.Find(name);
+			MeshFilter m = g != null ? g.GetComponent<MeshFilter>() : null;
+			Vector3[] v = m != null ? m.mesh.vertices : new Vector3[0];
+			Console.WriteLine(name + (g != null ? " at " + g.transform.position : ": no active object")
+				+ (v.Length > 2 && g.GetComponent<SimpleGUIMesh>() != null ? ", size " + (Vector2)(v[2] - v[0]) + ", " + m.mesh.colors[0] : ""));
 		}
 
 		/// As the player quits: OnApplicationQuit to every active object.
