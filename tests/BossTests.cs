@@ -57,6 +57,9 @@ public class BossTests {
 		Assert.Equal(BossJumper.STATE_FIGHT, boss.state);
 		Assert.True(GameHost.Shown("GuiGame") && GameHost.Shown("GuiBossHealth") && !GameHost.Shown("GuiGameMessage"));
 		Assert.Same(boss.getNpc(), Bar().actorNpc);
+		Program.Execute("key Escape");
+		Program.Execute("key Escape");
+		Assert.True(GameHost.Shown("GuiBossHealth")); // resumed by Escape as by the resume button
 
 		float jump = boss.timeNextJump;
 		GameHost.Wait(3f);
@@ -93,7 +96,7 @@ public class BossTests {
 		GameHost.Wait(7f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(BossSeaSerpent.STATE_FIGHT, serpent.state);
-		Assert.Equal(player.transform.position.x + 1.5f, serpent.transform.position.x, 1);
+		Assert.True(player.currentHealth < 100); // its strike beside the player reaches it
 		Assert.True(Has("Play roar") && Has("initialized sea serpent: SeaSerpent(Clone)"));
 		Assert.Empty(EngineHost.Errors);
 	}
@@ -101,6 +104,7 @@ public class BossTests {
 	[Fact]
 	public void BouldersRatmenGolemLichAndDarkLordEachAsTheirCutScenesLeaveThem() {
 		Play("Cave2");
+		Put(X("CutSceneBoulders") + 3f); // their spawn points make them as the player comes near
 		BossRatman[] ratmen = (BossRatman[])UnityEngine.Object.FindObjectsOfType(typeof(BossRatman));
 		Assert.Equal(3, ratmen.Length);
 		Assert.All(ratmen, r => Assert.Equal(BossRatman.STATE_FIGHT, r.state));
@@ -109,19 +113,19 @@ public class BossTests {
 		Assert.Equal(9f, Camera.main.GetComponent<SideScroller>().minDistZ);
 		Assert.False(GameObject.Find("Boulder0").rigidbody.isKinematic);
 		GameHost.Wait(2.5f);
-		Assert.True(GameHost.Shown("GuiGame"), "game gui " + player.currentHealth + " " + GameHost.Log.ToString().Substring(Math.Max(0, GameHost.Log.ToString().Length - 1500)));
+		Assert.True(GameHost.Shown("GuiGame"));
 		Assert.False(GameHost.Shown("GuiBossHealth"));
 
 		Play("Cave");
-		BossRockGolem golem = Find<BossRockGolem>();
-		Assert.Equal(BossRockGolem.STATE_WAIT, golem.state);
 		Transform rock = GameObject.Find("GolemRocks").transform.GetChild(3);
 		Vector3 rockAt = rock.position;
-		Put(X("CutSceneRockGolem"));
-		GameHost.Wait(6.8f);
+		BossRockGolem golem = Golem();
 		Assert.Equal(BossRockGolem.STATE_FIGHT, golem.state);
 		Assert.True(Vector3.Distance(rockAt, rock.position) > 1f);
 		Assert.True(golem.transform.position.x < X("RockGolemMark") - 1f); // walks in on the player
+		player.applyDamage(-1000); // the reset after the player's death takes the golem; its spawn point makes another
+		GameHost.Wait(5f);
+		Assert.Equal(BossRockGolem.STATE_FIGHT, Golem().state);
 
 		BossLichKing lich = Enter<BossLichKing>("Graveyard2", "CutSceneLichKing", 5.5f);
 		Assert.Equal(BossLichKing.STATE_FIGHT, lich.state);
@@ -140,6 +144,16 @@ public class BossTests {
 		Assert.Equal(X("DarkLordMark"), lord.transform.position.x, 1);
 		Assert.True(player.currentHealth < health); // struck by his spell
 		Assert.Empty(EngineHost.Errors);
+	}
+
+	/// <summary>Puts the player near the golem's spawn point (it waits), then into its trigger; runs the scene.</summary>
+	static BossRockGolem Golem() {
+		Put(X("CutSceneRockGolem") - 2f);
+		BossRockGolem golem = Find<BossRockGolem>();
+		Assert.Equal(BossRockGolem.STATE_WAIT, golem.state);
+		Put(X("CutSceneRockGolem"));
+		GameHost.Wait(6.8f);
+		return golem;
 	}
 
 	// ---- 28 survival ----

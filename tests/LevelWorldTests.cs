@@ -26,7 +26,7 @@ public class LevelWorldTests {
 
 	static void Put(float x, float y = 0.05f) { player.transform.position = new Vector3(x, y, 0f); GameHost.Wait(0.2f); }
 	static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
-	static GameActorNpc Npc(string name) { return GameObject.Find(name).GetComponent<GameActorNpc>(); }
+	static GameActorNpc Npc(string name) { return GameObject.Find(name + "(Clone)").GetComponent<GameActorNpc>(); }
 	static bool Has(string text) { return GameHost.Log.ToString().Contains(text); }
 	static bool Active(string name) { GameObject g = GameObject.Find(name); return g != null && g.active; }
 
@@ -66,7 +66,7 @@ public class LevelWorldTests {
 		Assert.Equal(1, GoalTracker.instance.npcDeaths);
 		Assert.Equal(1, GoalTracker.instance.htData["Enemy"]);
 		GameHost.Wait(3f);
-		Assert.Null(GameObject.Find("Goblin"));
+		Assert.Null(GameObject.Find("Goblin(Clone)"));
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -98,7 +98,7 @@ public class LevelWorldTests {
 		Put(168.5f);
 		int health = player.currentHealth;
 		Assert.True(Until(() => player.currentHealth < health, 4f));
-		Assert.Equal(170f, At("Plant").x, 1);
+		Assert.Equal(170f, At("Plant(Clone)").x, 1);
 		Assert.Equal(Quaternion.Euler(0f, -90f, 0f), GameObject.Find("plant_bone").transform.localRotation);
 
 		// the spider jumps toward the player and taunts
@@ -144,6 +144,7 @@ public class LevelWorldTests {
 	[Fact]
 	public void PickupRules_DropsExpireAndComeBackFullSizeAndHeal() {
 		StartLevel();
+		Put(138f); // the goblin's and the warg's spawn points make them
 		Put(120f);
 		GameActorNpc goblin = Npc("Goblin");
 		goblin.itemDrops = new[] { goblin.itemDrops[1] };
@@ -244,7 +245,7 @@ public class LevelWorldTests {
 		GameVarMgr.setInt(GameConfig.VAR_EVERCOINS, 100);
 		Put(121f);
 		Put(248f);
-		GameActorNpc boss = Npc("DwarfBoss(Clone)");
+		GameActorNpc boss = Npc("DwarfBoss");
 		Assert.Equal("DwarfBoss", boss.goalId);
 		Kill(boss);
 		Assert.True(Until(() => GameHost.Shown("GuiLevelComplete"), 10f));

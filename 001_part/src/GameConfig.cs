@@ -216,6 +216,8 @@ public class GameConfig : SimpleEventHandler
 				EtGameMgr.getInstance().applyOptions();
 				GameMgr.instance.unpauseGame();
 				SimpleGUI.instance.showOnlyElementsWithTag(EtGameMgr.TAG_GUI_GAME);
+				if ( ((BtnApplyOptionsGame)FindObjectOfType(typeof(BtnApplyOptionsGame))).restoreBossHealth )
+					SimpleGUI.instance.showElementsWithTag(TriggerCutScene.TAG_GUI_BOSS_HEALTH);
 			}
 		}
 	}

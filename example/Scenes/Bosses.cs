@@ -43,14 +43,19 @@ namespace Example
 			CutSceneSeaSerpent cut = Trigger<CutSceneSeaSerpent>("CutSceneSeaSerpent", pos);
 			cut.tStartPosition = Mark("SeaSerpentMark", pos);
 			cut.prefabSerpentNpc = EngineHost.Prefab(() => Boss<BossSeaSerpent>("SeaSerpent", SoundPoolCombatSource.PoolId.SERPENT, pos).gameObject);
-			cut.prefabSerpentNpc.GetComponent<BossSeaSerpent>().xOffsetAttack = 1.5f;
+			cut.prefabSerpentNpc.GetComponent<BossSeaSerpent>().xOffsetAttack = 1f;
 		}
 
-		/// A ratman fights from the start (no cut scene of its own); the first one brings the boulder cut scene: the
-		/// camera moves in and shakes while rocks fall from the cave roof.
+		/// A ratman, made by a spawn point as the player comes near, fights at once (no cut scene of its own); the first
+		/// one brings the boulder cut scene: the camera moves in and shakes while rocks fall from the cave roof.
 		static void Ratman(Vector3 pos)
 		{
-			Boss<BossRatman>("RatmanBoss", SoundPoolCombatSource.PoolId.RATMAN, pos).tauntAnim = GameModel.ANIM_TAUNT;
+			LevelWorld.Spawn("RatmanBossSpawn", pos, () =>
+			{
+				BossRatman ratman = Boss<BossRatman>("RatmanBoss", SoundPoolCombatSource.PoolId.RATMAN, pos);
+				ratman.tauntAnim = GameModel.ANIM_TAUNT;
+				return ratman.gameObject;
+			});
 			if (GameObject.Find("CutSceneBoulders") != null) return;
 			CutSceneBoulders cut = Trigger<CutSceneBoulders>("CutSceneBoulders", pos);
 			cut.gameObject.AddComponent<TriggerPhysics>();
@@ -62,14 +67,20 @@ namespace Example
 			}
 		}
 
-		/// The golem waits in front of a wall of rocks that the cut scene blows apart behind it.
+		/// The golem (from a spawn point, made again after a reset) waits in front of a wall of rocks that the cut scene
+		/// blows apart behind it.
 		static void Golem(Vector3 pos)
 		{
 			CutSceneRockGolem cut = Trigger<CutSceneRockGolem>("CutSceneRockGolem", pos);
 			cut.tGolemPosition = Mark("RockGolemMark", pos);
 			cut.rockExploder = LevelScene.ExploderWall(pos + new Vector3(3f, 0f, 0f));
 			cut.rockExploder.name = "GolemRocks";
-			Boss<BossRockGolem>("RockGolem", SoundPoolCombatSource.PoolId.GOLEM, pos).useCharge = true;
+			LevelWorld.Spawn("RockGolemSpawn", pos, () =>
+			{
+				BossRockGolem golem = Boss<BossRockGolem>("RockGolem", SoundPoolCombatSource.PoolId.GOLEM, pos);
+				golem.useCharge = true;
+				return golem.gameObject;
+			});
 		}
 
 		static void Lich(Vector3 pos)
@@ -92,7 +103,7 @@ namespace Example
 		/// The Dark Lord stands facing the camera and never turns: a spell that strikes all around him, not a claw.
 		static GameObject Spell(GameObject lord)
 		{
-			Object.DestroyImmediate(lord.GetComponentInChildren<ActorWeapon>().gameObject);
+			lord.GetComponentInChildren<ActorWeapon>().transform.parent = null;
 			ActorWeaponMeleeRadial spell = SceneKit.Obj("DarkLordSpell", lord.transform).AddComponent<ActorWeaponMeleeRadial>();
 			spell.weaponRange = 3f;
 			spell.damage = 2;

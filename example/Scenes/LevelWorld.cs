@@ -136,21 +136,35 @@ namespace Example
 		}
 
 		// ---- 21 enemies ----
-		/// Each kind in its own area: a charging goblin, a hopping warg, a diving bat (with a blob shadow), a biting
-		/// plant and a taunting spider; a spawn point makes one more goblin when the player comes near.
+		/// Each kind in its own area, made by a spawn point when the player comes near: a charging goblin, a hopping warg,
+		/// a diving bat (with a blob shadow), a biting plant and a taunting spider; one more spawn point makes a goblin.
 		static void Enemies()
 		{
 			Area("GoblinArea", 130f, 140f);
-			Enemy<BasicEnemy>("Goblin", new Vector3(137f, 0.05f, 0f), SoundPoolCombatSource.PoolId.GOBLIN).useCharge = true;
+			Spawn("GoblinSpawn", new Vector3(137f, 0.05f, 0f), () =>
+			{
+				BasicEnemy goblin = Enemy<BasicEnemy>("Goblin", Vector3.zero, SoundPoolCombatSource.PoolId.GOBLIN);
+				goblin.useCharge = true;
+				return goblin.gameObject;
+			});
 			Area("WargArea", 142f, 152f);
-			Enemy<BasicEnemyJumper>("Warg", new Vector3(149f, 0.05f, 0f), SoundPoolCombatSource.PoolId.WARG);
+			Spawn("WargSpawn", new Vector3(149f, 0.05f, 0f), () => Enemy<BasicEnemyJumper>("Warg", Vector3.zero, SoundPoolCombatSource.PoolId.WARG).gameObject);
 			Area("BatArea", 154f, 164f);
-			BasicEnemyFlyer bat = Enemy<BasicEnemyFlyer>("Bat", new Vector3(161f, 3f, 0f), SoundPoolCombatSource.PoolId.BAT);
-			bat.gameObject.AddComponent<SpriteShadow>().shadowMaterial = SceneKit.Blank("shadow");
+			Spawn("BatSpawn", new Vector3(161f, 2f, 0f), () =>
+			{
+				BasicEnemyFlyer bat = Enemy<BasicEnemyFlyer>("Bat", Vector3.zero, SoundPoolCombatSource.PoolId.BAT);
+				bat.gameObject.AddComponent<SpriteShadow>().shadowMaterial = SceneKit.Blank("shadow");
+				return bat.gameObject;
+			});
 			Area("PlantArea", 166f, 172f);
-			Enemy<BasicEnemyPlantMonster>("Plant", new Vector3(170f, 0.05f, 0f), SoundPoolCombatSource.PoolId.SHROOM);
+			Spawn("PlantSpawn", new Vector3(170f, 0.05f, 0f), () => Enemy<BasicEnemyPlantMonster>("Plant", Vector3.zero, SoundPoolCombatSource.PoolId.SHROOM).gameObject);
 			Area("SpiderArea", 174f, 182f);
-			Enemy<BasicSpider>("Spider", new Vector3(180f, 0.05f, 0f), SoundPoolCombatSource.PoolId.SPIDER).tauntAnim = GameModel.ANIM_TAUNT;
+			Spawn("SpiderSpawn", new Vector3(180f, 0.05f, 0f), () =>
+			{
+				BasicSpider spider = Enemy<BasicSpider>("Spider", Vector3.zero, SoundPoolCombatSource.PoolId.SPIDER);
+				spider.tauntAnim = GameModel.ANIM_TAUNT;
+				return spider.gameObject;
+			});
 
 			Spawn("SpawnPoint", new Vector3(232f, 0.05f, 0f), "SpawnedGoblin", "Enemy");
 		}
@@ -159,9 +173,15 @@ namespace Example
 		/// player comes near, and again after a game reset.
 		static void Spawn(string name, Vector3 pos, string npcName, string goalId)
 		{
+			Spawn(name, pos, () => Enemy<BasicEnemy>(npcName, Vector3.zero, SoundPoolCombatSource.PoolId.UNDEAD, goalId).gameObject);
+		}
+
+		/// A spawn point that makes the NPC npc builds (1 above pos) when the player comes near, and again after a reset.
+		public static void Spawn(string name, Vector3 pos, Func<GameObject> npc)
+		{
 			GameObject spawn = LevelScene.Zone(name, pos + new Vector3(0f, 1f, 0f), new Vector3(1f, 2f, 2f));
 			spawn.AddComponent<Rigidbody>().isKinematic = true;
-			spawn.AddComponent<SpawnPoint>().spawnList = new[] { EngineHost.Prefab(() => Enemy<BasicEnemy>(npcName, Vector3.zero, SoundPoolCombatSource.PoolId.UNDEAD, goalId).gameObject) };
+			spawn.AddComponent<SpawnPoint>().spawnList = new[] { EngineHost.Prefab(npc) };
 		}
 
 		static void Area(string name, float minX, float maxX)

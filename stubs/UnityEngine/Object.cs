@@ -32,7 +32,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { if (Alive(obj)) EngineHost.s_pendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object obj)
 		{
