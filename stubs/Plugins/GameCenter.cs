@@ -16,7 +16,6 @@ public static class GameCenterBinding
 
 	public static void authenticateLocalPlayer()
 	{
-		GameCenterManager.raiseAuthenticationFailed("no player signed in");
 	}
 
 	public static void showAchievements()
@@ -40,27 +39,12 @@ public static class GameCenterBinding
 // Receives Game Center's answers and raises them as events.
 public class GameCenterManager : MonoBehaviour
 {
-	public static event Action playerAuthenticated;
-	public static event Action<string> playerFailedToAuthenticate;
 	public static event Action<string> reportAchievementFinished;
 	public static event Action<string> reportAchievementFailed;
-
-	// What Game Center calls once it has stored an achievement; nothing in this stand-in calls it.
-	public void achievementReported(string identifier)
-	{
-		if (reportAchievementFinished != null)
-			reportAchievementFinished(identifier);
-	}
 
 	internal static void raiseReportFailed(string error)
 	{
 		if (reportAchievementFailed != null)
 			reportAchievementFailed(error);
-	}
-
-	internal static void raiseAuthenticationFailed(string error)
-	{
-		if (playerFailedToAuthenticate != null)
-			playerFailedToAuthenticate(error);
 	}
 }

@@ -5,14 +5,11 @@ using UnityEngine;
 
 public static class GoogleIAB
 {
-	public static string publicKey;
-
 	// The native billing service exists only on the device.
 	static bool onDevice { get { return Application.platform == RuntimePlatform.Android; } }
 
 	public static void init(string publicKey)
 	{
-		GoogleIAB.publicKey = publicKey;
 	}
 
 	public static void queryInventory(string[] skus)
@@ -42,20 +39,11 @@ public class GooglePurchase
 // Receives the billing service's answers and raises them as events.
 public class GoogleIABManager : MonoBehaviour
 {
-	public static event Action billingSupportedEvent;
-	public static event Action<string> billingNotSupportedEvent;
 	// Owned purchases, then the skus the service knows.
 	public static event Action<List<GooglePurchase>, List<string>> queryInventorySucceededEvent;
 	public static event Action<string> queryInventoryFailedEvent;
 	public static event Action<GooglePurchase> purchaseSucceededEvent;
 	public static event Action<string> purchaseFailedEvent;
-
-	// What the service calls once billing is set up; nothing in this stand-in calls it.
-	public void billingSupported()
-	{
-		if (billingSupportedEvent != null)
-			billingSupportedEvent();
-	}
 
 	// What the service calls on a confirmed purchase; nothing in this stand-in calls it.
 	public void purchaseSucceeded(string sku)

@@ -50,13 +50,6 @@ public class StoreKitManager : MonoBehaviour
 	public static event Action<string> restoreTransactionsFailed;
 	public static event Action restoreTransactionsFinished;
 
-	// What the store calls on a confirmed purchase; nothing in this stand-in calls it.
-	public void productPurchased(string productIdentifier)
-	{
-		if (purchaseSuccessful != null)
-			purchaseSuccessful(productIdentifier, "", 1);
-	}
-
 	internal static void raiseProductList(string productIdentifiers)
 	{
 		List<StoreKitProduct> list = new List<StoreKitProduct>();
