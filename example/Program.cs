@@ -33,7 +33,7 @@ namespace Example
 			Console.WriteLine("Data folder: " + data + (editor ? " (editor)" : " (device)"));
 
 			Scenes.RegisterAll();
-			EngineHost.LoadFirstScene(first);
+			EngineHost.LoadLevel(first);
 			string line;
 			while ((line = RealTime.ReadLine()) != null && Execute(line)) { }
 			Quit();

@@ -107,7 +107,7 @@ public class BookShopTests {
 		Assert.Equal("Taragorn", Text("TxtCharDesc"));
 		Assert.Equal("WizardModel(Clone)", cycle.myObject.name);
 		Assert.True(cycle.myObject.active);
-		Assert.False(cycle.transform.Find("WarriorModel(Clone)").gameObject.active);
+		Assert.Null(GameObject.Find("CharacterCycle/WarriorModel(Clone)"));
 		Assert.Equal("wizardBasic", cycle.myObject.GetComponentInChildren<SkinnedMeshRenderer>().material.name);
 		Assert.True(GameHost.Shown(CharacterCycle.GUI_WEAPONS));
 		Assert.Equal("Fire Staff", Text("TxtWeaponName"));

@@ -81,7 +81,7 @@ public class BossTests {
 		Assert.True(spider.clingCeiling);
 		Transform model = spider.getNpc().getGameModel().transform;
 		Assert.Equal(4f, model.localPosition.y, 1);
-		Assert.Equal(180f, model.localEulerAngles.z, 0);
+		Assert.Equal(180f, model.eulerAngles.z, 0);
 		for (int i = 0; i < 50 && spider.clingCeiling; i++) GameHost.Wait(0.1f); // 3 s up there, then it drops
 		Assert.False(spider.clingCeiling);
 		GameHost.Wait(1f);

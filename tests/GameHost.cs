@@ -30,7 +30,7 @@ static class GameHost {
 		Log = new StringWriter();
 		Console.SetOut(Log);
 		Scenes.RegisterAll();
-		EngineHost.LoadFirstScene(Scenes.First);
+		EngineHost.LoadLevel(Scenes.First);
 	}
 
 	/// <summary>A fresh start, then the menu path to a new game: Single Player, New, slot 1, on to the shop.</summary>

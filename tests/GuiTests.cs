@@ -32,7 +32,7 @@ public class GuiTests {
 			new GameObject("GUI").AddComponent<SimpleGUI>();
 			addElements();
 		});
-		EngineHost.LoadFirstScene("Gui");
+		EngineHost.LoadLevel("Gui");
 		for (int i = 0; i < 4; i++) EngineHost.Step(0.02f);
 	}
 

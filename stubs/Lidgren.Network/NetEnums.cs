@@ -18,7 +18,6 @@ namespace Lidgren.Network {
 	public enum NetConnectionStatus : byte {
 		Disconnected,
 		Connecting,
-		Connected,
-		Disconnecting
+		Connected
 	}
 }

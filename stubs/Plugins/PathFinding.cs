@@ -1,4 +1,4 @@
-// Stand-in for the SimpleAI path-finding package: no planner, so every path request is refused; the pathway follows a given polyline.
+// Stand-in for the SimpleAI path-finding package: no planner, so every path request is refused and the pathway stays empty.
 using UnityEngine;
 
 public class PathManagerComponent : MonoBehaviour
@@ -75,53 +75,26 @@ namespace SimpleAI.Navigation
 
 namespace SimpleAI.Steering
 {
-	// A path through points; distances are measured along it from the first point.
+	// A path through points; no path is ever planned, so it stays empty.
 	public class PolylinePathway
 	{
-		Vector3[] points = new Vector3[0];
-
 		public int PointCount
 		{
-			get { return points.Length; }
+			get { return 0; }
 		}
 
 		public void ReInitialize(int pointCount, Vector3[] points)
 		{
-			this.points = new Vector3[pointCount];
-			System.Array.Copy(points, this.points, pointCount);
 		}
 
 		public float MapPointToPathDistance(Vector3 point)
 		{
-			float best = float.MaxValue, along = 0f, result = 0f;
-			for (int i = 1; i < points.Length; i++)
-			{
-				Vector3 seg = points[i] - points[i - 1];
-				float len = seg.magnitude;
-				float t = len > 0f ? Mathf.Clamp(Vector3.Dot(point - points[i - 1], seg) / (len * len), 0f, 1f) : 0f;
-				float dist = Vector3.Distance(point, points[i - 1] + seg * t);
-				if (dist < best)
-				{
-					best = dist;
-					result = along + t * len;
-				}
-				along += len;
-			}
-			return result;
+			return 0f;
 		}
 
 		public Vector3 MapPathDistanceToPoint(float distance)
 		{
-			if (points.Length == 0)
-				return Vector3.zero;
-			for (int i = 1; i < points.Length; i++)
-			{
-				float len = Vector3.Distance(points[i - 1], points[i]);
-				if (distance <= len)
-					return Vector3.Lerp(points[i - 1], points[i], len > 0f ? Mathf.Max(distance, 0f) / len : 0f);
-				distance -= len;
-			}
-			return points[points.Length - 1];
+			return Vector3.zero;
 		}
 	}
 }

@@ -38,11 +38,6 @@ namespace UnityEngine
 
 		/// The level is built at the end of the frame; every object not kept by DontDestroyOnLoad is destroyed.
 		public static void LoadLevel(string name) { EngineHost.s_pendingLevel = name; }
-		public static void LoadLevel(int index)
-		{
-			if (index >= 0 && index < EngineHost.s_sceneOrder.Count) LoadLevel(EngineHost.s_sceneOrder[index]);
-		}
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 }

@@ -28,6 +28,19 @@ namespace UnityEngine
 
 		internal static Bounds FromMinMax(Vector3 lo, Vector3 hi) { return new Bounds((lo + hi) * 0.5f, hi - lo); }
 
+		// World box of points given in t's local space.
+		internal static Bounds Enclosing(Transform t, Vector3[] points)
+		{
+			Vector3 lo = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), hi = -lo;
+			foreach (Vector3 p in points)
+			{
+				Vector3 w = t.TransformPoint(p);
+				lo = Vector3.Min(lo, w);
+				hi = Vector3.Max(hi, w);
+			}
+			return FromMinMax(lo, hi);
+		}
+
 		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
 	}
 }

@@ -8,14 +8,9 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller { get; internal set; }
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public Vector3 moveDirection { get; internal set; }
-		public float moveLength { get; internal set; }
 	}
 
 	public class CharacterController : Collider
@@ -68,18 +63,9 @@ namespace UnityEngine
 				if (hit != null)
 				{
 					flags |= axis != 1 ? CollisionFlags.Sides : motion[axis] < 0f ? CollisionFlags.Below : CollisionFlags.Above;
-					Vector3 n = Vector3.zero;
-					n[axis] = motion[axis] < 0f ? 1f : -1f;
-					Bounds me = bounds;
-					Vector3 point = hit.bounds.ClosestPoint(me.center);
-					point[axis] = motion[axis] < 0f ? me.min[axis] : me.max[axis];
 					ControllerColliderHit h = new ControllerColliderHit();
-					h.controller = this;
 					h.collider = hit;
-					h.normal = n;
-					h.point = point;
 					h.moveDirection = motion.normalized;
-					h.moveLength = motion.magnitude;
 					hits.Add(h);
 				}
 			}

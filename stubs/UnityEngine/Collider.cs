@@ -27,26 +27,16 @@ namespace UnityEngine
 
 		internal virtual Bounds GetWorldBounds() { return new Bounds(transform.position, AbsScale()); }
 
-		internal Vector3 AbsScale()
-		{
-			Vector3 s = transform.lossyScale;
-			return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
-		}
-
 		// World box of a local box (center, size) through the transform's rotation and scale.
 		internal Bounds LocalBoxToWorld(Vector3 center, Vector3 size)
 		{
-			Transform t = transform;
-			Vector3 lo = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), hi = -lo;
+			Vector3[] corners = new Vector3[8];
 			for (int i = 0; i < 8; i++)
 			{
 				Vector3 corner = new Vector3((i & 1) == 0 ? -0.5f : 0.5f, (i & 2) == 0 ? -0.5f : 0.5f, (i & 4) == 0 ? -0.5f : 0.5f);
-				Vector3 c = center + Vector3.Scale(corner, size);
-				Vector3 w = t.TransformPoint(c);
-				lo = Vector3.Min(lo, w);
-				hi = Vector3.Max(hi, w);
+				corners[i] = center + Vector3.Scale(corner, size);
 			}
-			return Bounds.FromMinMax(lo, hi);
+			return Bounds.Enclosing(transform, corners);
 		}
 
 		// World box of a capsule along local Y (also used for spheres with height 0).
@@ -78,14 +68,5 @@ namespace UnityEngine
 			float r = radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z));
 			return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
 		}
-	}
-
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2f;
-
-		internal override Bounds GetWorldBounds() { return CapsuleToWorld(center, radius, height); }
 	}
 }

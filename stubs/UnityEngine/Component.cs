@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Component (owner GameObject, Unity 3 shortcut properties, messages).
+// Stand-in for the Unity engine: Component (owner GameObject, Unity 3 shortcut properties).
 using System;
 
 namespace UnityEngine
@@ -14,31 +14,26 @@ namespace UnityEngine
 		public Transform transform { get { return m_go != null ? m_go.transform : null; } }
 		public override string name { get { return m_go != null ? m_go.name : base.name; } set { if (m_go != null) m_go.name = value; else base.name = value; } }
 		public string tag { get { return m_go.tag; } set { m_go.tag = value; } }
-		public bool CompareTag(string tag) { return m_go.CompareTag(tag); }
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		public Component GetComponent(Type type) { return m_go.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_go.GetComponent<T>(); }
 		public T[] GetComponents<T>() where T : Component { return m_go.GetComponents<T>(); }
 		public Component GetComponentInChildren(Type type) { return m_go.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() where T : Component { return m_go.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type) { return m_go.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_go.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_go.GetComponentsInChildren<T>(); }
 
-		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { m_go.BroadcastMessage(methodName, value); }
+		internal Vector3 AbsScale()
+		{
+			Vector3 s = transform.lossyScale;
+			return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
+		}
 
 		/// Called by the host once a frame, after Update and coroutines, for every component on an active GameObject.
 		protected internal virtual void OnEngineFrame(float deltaTime) { }

@@ -84,12 +84,6 @@ namespace UnityEngine
 			s_assetMode++;
 			try { return build(); } finally { s_assetMode--; }
 		}
-		public static void RegisterResource(string path, Object obj)
-		{
-			MakeAsset(obj as GameObject);
-			s_resources[path] = () => obj;
-			s_loaded.Remove(path);
-		}
 		/// Built as an asset on its first Resources.Load.
 		public static void RegisterResource(string path, Func<Object> make) { s_resources[path] = make; s_loaded.Remove(path); }
 		internal static Object LoadResource(string path)
@@ -111,7 +105,6 @@ namespace UnityEngine
 			foreach (Transform t in g.transform) MakeAsset(t.gameObject);
 		}
 
-		public static void LoadFirstScene(string name) { LoadLevel(name); }
 		/// Loads at once: every object not kept by DontDestroyOnLoad is destroyed, then the scene is built, woken
 		/// (Awake/OnEnable) and told OnLevelWasLoaded.
 		public static void LoadLevel(string name)
@@ -235,14 +228,14 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.m_go.m_active)
 			{
 				Debug.Log("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { m_owner = owner, m_method = method };
+			Coroutine co = new Coroutine { m_owner = owner };
 			co.m_stack.Push(routine);
 			s_coroutines.Add(co);
 			Resume(co);

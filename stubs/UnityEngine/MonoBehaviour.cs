@@ -8,17 +8,13 @@ namespace UnityEngine
 	{
 		/// Runs the routine at once up to its first yield; it then resumes after the Updates of later frames.
 		/// It keeps running while this behaviour is disabled and stops when the object is destroyed or deactivated.
-		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			IEnumerator routine = EngineHost.CallForResult(this, methodName, value, value != null) as IEnumerator;
 			if (routine == null) { Debug.Log("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return EngineHost.StartCoroutine(this, routine, methodName);
-		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in EngineHost.s_coroutines) if (c.m_owner == this && c.m_method == methodName) c.m_done = true;
+			return EngineHost.StartCoroutine(this, routine);
 		}
 		public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
 
@@ -28,10 +24,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			foreach (EngineHost.Invocation i in EngineHost.s_invokes) if (i.owner == this && (methodName == null || i.method == methodName)) i.dead = true;
-		}
-		public bool IsInvoking(string methodName)
-		{
-			return EngineHost.s_invokes.Exists(i => i.owner == this && !i.dead && i.method == methodName);
 		}
 
 		public static void print(object message) { Debug.Log(message); }

@@ -65,12 +65,11 @@ namespace UnityEngine
 		}
 		public static Object[] FindSceneObjectsOfType(Type type) { return FindObjectsOfType(type); }
 
-		public static Object Instantiate(Object original) { return Clone(original, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }
+		public static Object Instantiate(Object original) { return Clone(original); }
 
 		/// Deep clone of the object's hierarchy: components are MemberwiseClone'd, references to Objects inside the
 		/// source hierarchy (fields, arrays, List<T>) point at the clones, then AfterClone, then Awake/OnEnable.
-		static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+		static Object Clone(Object original)
 		{
 			if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			Component oc = original as Component;
@@ -85,8 +84,8 @@ namespace UnityEngine
 			List<Component> comps = new List<Component>();
 			GameObject root = CloneTree(src, null, map, comps);
 			root.name = src.name + "(Clone)";
-			root.transform.position = place ? position : src.transform.position;
-			root.transform.rotation = place ? rotation : src.transform.rotation;
+			root.transform.position = src.transform.position;
+			root.transform.rotation = src.transform.rotation;
 			foreach (Component c in comps) RemapFields(c, c.GetType(), map);
 			foreach (Component c in comps) c.AfterClone();
 			EngineHost.WakeTree(root);

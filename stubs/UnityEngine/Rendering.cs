@@ -123,18 +123,8 @@ namespace UnityEngine
 					return text.LocalBounds(transform);
 				MeshFilter filter = GetComponent<MeshFilter>();
 				if (filter != null && filter.mesh.vertices.Length > 0)
-				{
-					Vector3 lo = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue), hi = -lo;
-					foreach (Vector3 v in filter.mesh.vertices)
-					{
-						Vector3 w = transform.TransformPoint(v);
-						lo = Vector3.Min(lo, w);
-						hi = Vector3.Max(hi, w);
-					}
-					return Bounds.FromMinMax(lo, hi);
-				}
-				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
+					return Bounds.Enclosing(transform, filter.mesh.vertices);
+				return new Bounds(transform.position, AbsScale());
 			}
 		}
 
@@ -167,7 +157,7 @@ namespace UnityEngine
 			if (now != visible)
 			{
 				visible = now;
-				SendMessage(now ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+				gameObject.SendMessage(now ? "OnBecameVisible" : "OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
@@ -217,13 +207,11 @@ namespace UnityEngine
 	public class GUITexture : GUIElement
 	{
 		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
 	}
 
 	public class GUIText : GUIElement
 	{
-		public string text = "";
 	}
 
 	// Legacy particles: only the emitting switch is kept.

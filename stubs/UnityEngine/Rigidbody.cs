@@ -21,21 +21,16 @@ namespace UnityEngine
 		public void AddForce(Vector3 f, ForceMode mode)
 		{
 			sleeping = false;
-			switch (mode)
-			{
-				case ForceMode.Force: force += f; break;
-				case ForceMode.Acceleration: force += f; break;
-				case ForceMode.Impulse: velocity += f; break;
-				default: velocity += f; break;
-			}
+			if (mode == ForceMode.Force || mode == ForceMode.Acceleration)
+				force += f;
+			else
+				velocity += f;
 		}
 
 		public void AddTorque(Vector3 t, ForceMode mode)
 		{
 			sleeping = false;
-			if (mode == ForceMode.Impulse)
-				angularVelocity += t;
-			else if (mode == ForceMode.VelocityChange)
+			if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange)
 				angularVelocity += t;
 			else
 				torque += t;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0, Self = 1 }
-
 	public class Transform : Component, IEnumerable
 	{
 		Vector3 m_lpos;
@@ -19,7 +17,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_lpos; } set { m_lpos = value; } }
 		public Quaternion localRotation { get { return m_lrot; } set { m_lrot = value; } }
 		public Vector3 localScale { get { return m_lscale; } set { m_lscale = value; } }
-		public Vector3 localEulerAngles { get { return m_lrot.eulerAngles; } set { m_lrot = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -35,8 +32,6 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return m_parent == null ? m_lscale : Vector3.Scale(m_parent.lossyScale, m_lscale); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 
 		/// Setting the parent keeps the world position, rotation and scale.
 		public Transform parent
@@ -56,25 +51,10 @@ namespace UnityEngine
 				m_lscale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
 		}
-		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
 		public int childCount { get { return m_children.Count; } }
 		public int GetChildCount() { return m_children.Count; }
 		public Transform GetChild(int index) { return m_children[index]; }
-		public void DetachChildren() { foreach (Transform t in m_children.ToArray()) t.parent = null; }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
-
-		/// A child by name, or a path "a/b" below this transform.
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.m_children) if (c.name == part) { next = c; break; }
-				if ((t = next) == null) return null;
-			}
-			return t;
-		}
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -89,26 +69,8 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(translation) : translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) m_lrot = m_lrot * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
-		}
+		public void Rotate(float x, float y, float z) { m_lrot = m_lrot * Quaternion.Euler(x, y, z); }
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 	}
