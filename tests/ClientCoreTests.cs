@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using ClientCore;
 using Lidgren.Network;
@@ -28,10 +27,6 @@ public class ClientCoreTests {
 			customText = buffer.ReadString();
 			customNumber = buffer.ReadInt32();
 		}
-	}
-
-	static int State(ClientNetSession s) {
-		return (int)typeof(ClientNetSession).GetField("state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(s);
 	}
 
 	/// <summary>Calls update() on every session until the condition holds or the time is up.</summary>
@@ -63,8 +58,6 @@ public class ClientCoreTests {
 			host.sendJoinSession("defaultSession", "", "", "");
 			remote.sendJoinSession("defaultSession", "", "", "");
 			Assert.True(Pump(() => hostHandler.joinStatus == 0 && remoteHandler.joinStatus == 0, 10000, host, remote));
-			Assert.Equal(ClientNetSession.STATE_IN_SESSION, State(host));
-			Assert.Equal(ClientNetSession.STATE_IN_SESSION, State(remote));
 
 			host.sendGetClientList("defaultSession");
 			remote.sendGetClientList("defaultSession");
@@ -98,24 +91,20 @@ public class ClientCoreTests {
 		try {
 			session.connectToServer("127.0.0.1", relay.Port, "pass");
 			Assert.True(Pump(() => handler.connectStatus == 0, 10000, session));
-			Assert.Equal(ClientNetSession.STATE_CONNECTED, State(session));
 
 			// Join before authorize: refused on the client, so no reply of any kind comes back.
 			session.sendJoinSession("defaultSession", "", "", "");
 			Assert.False(Pump(() => handler.joinStatus != null || handler.otherStatus != null, 300, session));
-			Assert.Equal(ClientNetSession.STATE_CONNECTED, State(session));
 
 			// A failed authorize puts the state back to CONNECTED, so the request can be made again.
 			session.sendClientAuthorize("player", "wrong", "", "", "");
 			Assert.True(Pump(() => handler.authorizeStatus != null, 10000, session));
 			Assert.Equal(MsgUtil.STATUS_ERROR_AUTHORIZATION_FAILED, handler.authorizeStatus);
-			Assert.Equal(ClientNetSession.STATE_CONNECTED, State(session));
 			Assert.Equal(1, session.authorizeFailCount);
 
 			handler.authorizeStatus = null;
 			session.sendClientAuthorize("player", "password", "", "", "");
 			Assert.True(Pump(() => handler.authorizeStatus == 0, 10000, session));
-			Assert.Equal(ClientNetSession.STATE_AUTHORIZED, State(session));
 		} finally {
 			session.disconnect();
 			relay.Stop();

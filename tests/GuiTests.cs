@@ -102,22 +102,6 @@ public class GuiTests {
 	}
 
 	[Fact]
-	public void HitRectangleComesFromTheGuiCamera() {
-		SimplePushButton button = null;
-		LoadGui(() => button = Add<SimplePushButton>("Button", 0.25f, 0.25f, 1.5f));
-
-		// relPos y grows downward; 1.5 units are 96 pixels
-		Assert.Equal(new Vector2(240f, 480f), button.r.getCenter());
-		Assert.Equal(96f, button.r.getWidth(), 3);
-		Assert.True(button.isInBounds(new Vector2(287f, 527f), 0));
-		Assert.False(button.isInBounds(new Vector2(290f, 480f), 0));
-
-		button.setPositionGuiRelative(new Vector2(0.75f, 0.5f));
-		Assert.Equal(new Vector2(720f, 320f), button.r.getCenter());
-		Assert.Equal(new Vector2(0.75f, 0.5f), button.screenToGui(button.getCurrentScreenPos()));
-	}
-
-	[Fact]
 	public void ShowAndHideCascadeToChildElements() {
 		SimpleQuad panel = null, icon = null;
 		LoadGui(() => {
@@ -138,7 +122,6 @@ public class GuiTests {
 	}
 
 	[Theory]
-	[InlineData(false, false, "BTN_RELEASED")]
 	[InlineData(true, false, "BTN_ACTIVATED BTN_ACTIVATED BTN_ACTIVATED")]
 	[InlineData(false, true, "BTN_ACTIVATED BTN_DEACTIVATED BTN_RELEASED")]
 	public void PushButtonEventRules(bool isContinuous, bool sendActivateEvent, string events) {

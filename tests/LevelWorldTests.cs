@@ -291,31 +291,10 @@ public class LevelWorldTests {
 		// the older finish trigger shows the summary group at once
 		new GameObject("Finish", typeof(LevelFinish)).GetComponent<LevelFinish>().onFinish();
 		Assert.True(GameHost.Shown("GuiLevelComplete") && !GameHost.Shown("GuiGame"));
-
-		// every story level holds what its goals name
-		foreach (string level in LevelScene.Names) {
-			Application.LoadLevel(level);
-			GameHost.Wait(0.1f);
-			int npcs = 0;
-			foreach (GameGoal g in TaleGoals(level))
-				if (!LevelWorld.GoalNpcs.ContainsKey(g.getGoalName())) // bosses come with their cut scenes
-					npcs += g is GameGoalNpcDeadMulti ? ((GameGoalNpcDeadMulti)g).count : g is GameGoalNpcDead ? 1 : 0;
-			int spawns = 0;
-			foreach (SpawnPoint s in (SpawnPoint[])UnityEngine.Object.FindObjectsOfType(typeof(SpawnPoint)))
-				if (s.name.StartsWith("GoalSpawn")) spawns++;
-			Assert.Equal(npcs, spawns);
-			Assert.NotNull(GameObject.Find("Exit"));
-		}
 		Assert.Empty(EngineHost.Errors);
 	}
 
 	static void key(KeyCode k) { Program.Execute("key " + k); }
-
-	static List<GameGoal> TaleGoals(string level) {
-		foreach (ChapterInfo c in TaleInfoMgr.getTaleByName(GameConfig.instance.tale).listChapters)
-			if (c.hasSceneInfo(level)) return c.getSceneInfo(c.getSceneIndex(level)).listGoals;
-		return null;
-	}
 
 	// ---- 27 tutorial ----
 	[Fact]

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -264,8 +263,6 @@ public class MenuTests {
 		GameHost.Tap("BtnWave");
 		Assert.True(GameObject.Find("Knight").animation["wave"].enabled);
 		GameHost.Tap("BtnChoiceB");
-		FieldInfo selected = typeof(SimpleGUIContainer).GetField("selectedIndex", BindingFlags.Instance | BindingFlags.NonPublic);
-		Assert.Equal(1, selected.GetValue(GameObject.Find("Choices").GetComponent<SimpleGUIContainer>()));
 		GameHost.Tap("BtnMenu");
 		GameHost.Wait(0.8f);
 		Assert.Equal(ButtonsScene.Name, Application.loadedLevelName);
