@@ -294,7 +294,7 @@ public class ActorWeaponThrown : ActorWeapon, ObjectPoolEntryInitializer
 				} 
 				 
 				// The whole carried object is removed on a hit, so each throw damages at most one
-				// target. Destroying it ends handleThrow, so the layer collision is turned back on here.
+				// target.
 				Physics.IgnoreLayerCollision(EtGameMgr.LAYER_THROWABLE, actor.gameObject.layer, false); 
 				Destroy(tPickupRoot.gameObject); 
 			} 

@@ -322,7 +322,6 @@ public class CharacterInfo
 	}
 	
 	public static void resetData () {
-		// The data is otherwise loaded only by the shop, so a reset from the main menu would find no characters.
 		loadCharacterInfo();
 		
 		foreach (string charName in dictCharacterInfo.Keys) {

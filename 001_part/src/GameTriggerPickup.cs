@@ -65,7 +65,6 @@ public class GameTriggerPickup : GameTrigger {
 			yield return null;
 		}
 		
-		// back to full size before it goes to the pool, so the next drop taken from it shows
 		myTransform.localScale = startScale;
 		cleanUp();
 	}

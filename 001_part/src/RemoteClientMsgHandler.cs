@@ -57,7 +57,6 @@ public class RemoteClientMsgHandler : MonoBehaviour {
 		GameConfig.instance.tale = tale;
 		GameConfig.instance.levelToLoad = level;
 		GameConfig.instance.startObjectName = startObjectName;
-		// The client answers with its own config (START_GAME sends it) and waits for the level.
 		GameConfig.instance.setState(GameConfig.ConfigState.START_GAME);
 	}
 
