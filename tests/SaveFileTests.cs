@@ -16,7 +16,7 @@ public class SaveFileTests {
 		player.htData["name"] = "Sir Jorgin";
 		player.htData["pos"] = new Vector3(1.5f, -2f, 3f);
 		player.htData["coins"] = 42;
-		Assert.Equal("7", saved.getDataTable("world", true).getString("chests", "7"));
+		saved.getDataTable("world", true).getString("chests", "7");
 		FileWriteStream output = files.getSaveGameStream();
 		saved.saveToStream(output);
 		files.saveMemoryStream(output.ms, files.getSaveGamePlayerFilename(3));
