@@ -113,7 +113,7 @@ public class LevelWorldTests {
 		float min = 99f;
 		for (int i = 0; i < 240; i++) { GameHost.Wait(Program.FrameTime); min = Mathf.Min(min, Vector3.Distance(bat.transform.position, player.transform.position)); }
 		Assert.True(min < 2f, "min " + min);
-		Transform shadow = GameObject.Find("Bat/SpriteShadow").transform;
+		Transform shadow = GameObject.Find(bat.name + "/SpriteShadow").transform;
 		Assert.Equal(0.05f, shadow.position.y, 2);
 		Assert.Equal(bat.transform.position.x, shadow.position.x, 2);
 		Assert.Empty(EngineHost.Errors);
