@@ -185,10 +185,12 @@ public class LevelPlayerTests {
 		float dx = player.transform.position.x - At("GrabHandle").x;
 		GameHost.Wait(1f);
 		Assert.Equal(dx, player.transform.position.x - At("GrabHandle").x, 1);
-		player.moveStateBase = Actor.MoveState.IDLE; // as a cut scene's start does
 		player.gravity = 0f;
-		GameHost.Wait(0.1f);
+		GameHost.Wait(1.5f); // the handle's path ends in a cut-scene trigger, whose start lets go
+		Assert.Equal(Actor.MoveState.IDLE, player.moveStateBase);
 		Assert.Equal(-50f, player.gravity);
+		GameHost.Wait(2.5f);
+		Assert.True(GameHost.Shown("GuiGame") && player.getCharacterController().isGrounded);
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -269,6 +269,7 @@ public class LevelWorldTests {
 		StartLevel(1, 0);
 		Assert.Equal("Forest", Application.loadedLevelName);
 		Put(265f);
+		Assert.True(GameHost.Shown("GuiLevelComplete") && !GameHost.Shown("GuiGame")); // LevelFinish stands at the Exit
 		GameHost.Wait(5f);
 		Assert.Equal(1, GameConfig.instance.sceneIndex);
 		Assert.Equal("Shop", GameObject.Find("BtnOK").GetComponent<SimplePushButton>().elemData1);
@@ -287,10 +288,6 @@ public class LevelWorldTests {
 		GameHost.Tap("BtnNextLevel");
 		GameHost.Wait(1.5f);
 		Assert.Equal("Forest2", Application.loadedLevelName);
-
-		// the older finish trigger shows the summary group at once
-		new GameObject("Finish", typeof(LevelFinish)).GetComponent<LevelFinish>().onFinish();
-		Assert.True(GameHost.Shown("GuiLevelComplete") && !GameHost.Shown("GuiGame"));
 
 		// every story level holds what its goals name
 		foreach (string level in LevelScene.Names) {

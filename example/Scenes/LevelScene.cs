@@ -266,7 +266,7 @@ namespace Example
 		}
 
 		/// "GuiGame": the floating stick (lower left), Jump and Attack (lower right), swipes (right half), the weapon
-		/// wheel (upper right), the character wheel (upper left) and the health bar (top).
+		/// wheel (upper right), the character wheel (upper left), the health bar (top) and the cut scenes' message.
 		static void GameGui()
 		{
 			Quad<SimpleQuad>("HealthBar", 0.5f, 0.06f, 1f).gameObject.AddComponent<StatusBar>().gameVarKey = GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT;
@@ -274,6 +274,7 @@ namespace Example
 			stick.gameObject.AddComponent<BtnPlayerStick>();
 			ActionButton("BtnJump", "Jump", 0.72f);
 			ActionButton("BtnAttack", "Attack", 0.88f);
+			SceneKit.Text(null, TriggerCutScene.OBJ_NAME_GAME_MESSAGE, "", 0.5f, 0.3f, TriggerCutScene.TAG_GUI_MESSAGE, false);
 			SceneKit.Obj("SwipeCommand", null, EtGameMgr.TAG_GUI_GAME).AddComponent<SwipeCommand>();
 			foreach (string wheel in new[] { "WeaponWheel", "CharacterWheel" })
 			{
@@ -308,8 +309,8 @@ namespace Example
 		}
 
 		/// What the player meets going right from the start: a checkpoint, spikes, fire, a health pickup, a ladder,
-		/// a crate to push, a spring pad, a moving platform, a grab handle carried by a mover, a breakable crate,
-		/// throwables and an exploding wall.
+		/// a crate to push, a spring pad, a moving platform, a grab handle carried by a mover to a cut-scene trigger
+		/// that lets the player go, a breakable crate, throwables and an exploding wall.
 		static void Course()
 		{
 			Zone("Checkpoint", new Vector3(4f, 1f, 0f), new Vector3(1f, 2f, 4f)).AddComponent<GameTriggerCheckpoint>();
@@ -338,6 +339,7 @@ namespace Example
 			GameObject grab = Zone("GrabHandle", new Vector3(48f, 3f, 0f), new Vector3(1f, 1f, 2f));
 			grab.transform.parent = mover.transform;
 			grab.AddComponent<GameTriggerWorldGrab>();
+			Zone("GrabRelease", new Vector3(54f, 2.75f, 0f), new Vector3(1f, 1f, 2f)).AddComponent<AudioSource>().gameObject.AddComponent<CutSceneBoulders>();
 
 			GameObject box = Solid("BreakableCrate", new Vector3(60f, 0.5f, 0f), new Vector3(1f, 1f, 1f), EtGameMgr.LAYER_BREAKABLE);
 			box.AddComponent<Breakable>().prefabDisperseEffect = Effect("FxDust");

@@ -29,8 +29,7 @@ namespace Example
 		static void Build()
 		{
 			MenuOptions.Music();
-			if (GameObject.Find(TriggerCutScene.OBJ_NAME_GAME_MESSAGE) == null)
-				SceneKit.Text(null, TriggerCutScene.OBJ_NAME_GAME_MESSAGE, "", 0.5f, 0.3f, TriggerCutScene.TAG_GUI_MESSAGE, false);
+			SceneKit.Text(null, "TxtAchievement", "", 0.5f, 0.1f, "GuiAchievement", false);
 			PlayerRange();
 			Stretch();
 			Pickups();
@@ -312,7 +311,7 @@ namespace Example
 		}
 
 		// ---- goals ----
-		/// The NPCs the level's goals name and the "Exit" at the end of the stretch.
+		/// The NPCs the level's goals name and the "Exit" at the end of the stretch, where LevelFinish stands.
 		static void Goals()
 		{
 			TaleInfoMgr.loadTaleInfo();
@@ -337,6 +336,7 @@ namespace Example
 				}
 			Area("GoalArea", GoalPlace.x - 3f, GoalPlace.x + 12f);
 			LevelScene.Zone("Exit", new Vector3(265f, 2f, 0f), new Vector3(1f, 4f, 2f)).AddComponent<TriggerLocation>().locationId = "Exit";
+			LevelScene.Zone("LevelFinish", new Vector3(265f, 2f, 0f), new Vector3(1f, 4f, 2f)).AddComponent<LevelFinish>();
 		}
 
 		// ---- 25 level complete ----

@@ -34,6 +34,7 @@ namespace Example
 			SceneKit.Obj("SimpleGUI").AddComponent<SimpleGUI>();
 			SceneKit.Obj("ObjectPoolMgr").AddComponent<ObjectPoolMgr>();
 			Music();
+			SceneKit.Text(null, "TxtAchievement", "", 0.5f, 0.1f, "GuiAchievement", false);
 			IconConfigMgr icons = SceneKit.Obj("IconConfigMgr").AddComponent<IconConfigMgr>();
 			icons.iconMaterial = SceneKit.Blank("icons");
 			icons.iconMaterial.mainTexture = new Texture2D(512, 512);
