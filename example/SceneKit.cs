@@ -45,14 +45,23 @@ namespace Example
 		/// A push button under parent at an offset from it (screen fractions, y down), with a label.
 		public static SimplePushButton Button(SimpleGUIElement parent, string name, string label, string data1, float x, float y)
 		{
-			SimplePushButton b = Obj(name, parent.transform, parent.tag).AddComponent<SimplePushButton>();
+			SimplePushButton b = Element<SimplePushButton>(parent, name, label, x, y);
+			b.elemData1 = data1;
+			return b;
+		}
+
+		/// A quad element of type T with a label (none if null): under parent at an offset from it, shown as parent; or,
+		/// with no parent, top-level (relPos from the upper left), hidden and tagged tag.
+		public static T Element<T>(SimpleGUIElement parent, string name, string label, float x, float y, string tag = null) where T : SimpleQuad
+		{
+			if (parent != null) tag = parent.tag;
+			T b = Obj(name, parent != null ? parent.transform : null, tag).AddComponent<T>();
 			b.relPos = new Vector2(x, y);
-			b.isEnabled = parent.isEnabled;
+			b.isEnabled = parent != null && parent.isEnabled;
 			b.mat = Blank(name);
 			b.size = new Vector2(0.3f, 0.1f);
 			b.sizeIsScreenRel = true;
-			b.elemData1 = data1;
-			if (label != null) Text(b.transform, name + "Label", label, 0f, 0f, parent.tag, b.isEnabled);
+			if (label != null) Text(b.transform, name + "Label", label, 0f, 0f, tag, b.isEnabled);
 			return b;
 		}
 

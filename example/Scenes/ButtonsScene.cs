@@ -40,12 +40,12 @@ namespace Example
 			foreach (string c in new[] { "A", "B" })
 				MenuOptions.On<BtnSetActiveChild>(SceneKit.Button(choices, "BtnChoice" + c, "Choice " + c, null, c == "A" ? -0.17f : 0.17f, 0f));
 
-			MusicStep(MenuOptions.Element<SimpleSlider>(g, "Slider", "Slider", -0.33f, 0.055f), 0.02f);
-			MenuOptions.Element<SimpleQuad>(g, "StatusBar", "Music", 0f, 0.055f).gameObject.AddComponent<StatusBarFloatVar>().gameVarKey = MusicMgr.VAR_MUSIC_VOLUME;
-			SlideButton lever = MenuOptions.Element<SlideButton>(g, "Lever", "Pull", 0.33f, 0.055f);
+			MusicStep(SceneKit.Element<SimpleSlider>(g, "Slider", "Slider", -0.33f, 0.055f), 0.02f);
+			SceneKit.Element<SimpleQuad>(g, "StatusBar", "Music", 0f, 0.055f).gameObject.AddComponent<StatusBarFloatVar>().gameVarKey = MusicMgr.VAR_MUSIC_VOLUME;
+			SlideButton lever = SceneKit.Element<SlideButton>(g, "Lever", "Pull", 0.33f, 0.055f);
 			lever.size = new Vector2(0.1f, 0.1f);
 			MusicStep(lever, -0.25f);
-			MenuOptions.Element<AnimatedButton>(g, "Stick", "Stick", -0.33f, 0.155f).gameObject.AddComponent<AnimatedButtonHandler>();
+			SceneKit.Element<AnimatedButton>(g, "Stick", "Stick", -0.33f, 0.155f).gameObject.AddComponent<AnimatedButtonHandler>();
 			SimplePushButton[] tabs = { SceneKit.Button(g, "TabA", "Tab A", null, -0.08f, 0.155f), SceneKit.Button(g, "TabB", "Tab B", null, 0.08f, 0.155f) };
 			foreach (SimplePushButton t in tabs) t.size = new Vector2(0.14f, 0.1f);
 			SceneKit.Obj("Tabs").AddComponent<TabMgr>().tabButtons = tabs;
@@ -70,7 +70,7 @@ namespace Example
 			drag.minRelY = 0.9f;
 			drag.targetContainer = choices;
 
-			SimplePushInstantButton showInfo = MenuOptions.Element<SimplePushInstantButton>(g, "BtnInfo", "Info", 0.33f, 0.155f);
+			SimplePushInstantButton showInfo = SceneKit.Element<SimplePushInstantButton>(g, "BtnInfo", "Info", 0.33f, 0.155f);
 			SimpleGUIContainer info = SceneKit.Group("GuiInfo", false);
 			SimplePushButton ok = SceneKit.Button(info, "BtnInfoOK", "OK", "OK", 0.1f, 0.255f);
 			ok.size = new Vector2(0.18f, 0.1f);
@@ -79,14 +79,14 @@ namespace Example
 			help.elemBtnOK = ok;
 			MenuOptions.On<ToggleButton>(showInfo).targetGUIContainer = info;
 
-			SimpleQuad exit = MenuOptions.Element<SimpleQuad>(g, "Exit", "Exit", 0f, 0.3f);
+			SimpleQuad exit = SceneKit.Element<SimpleQuad>(g, "Exit", "Exit", 0f, 0.3f);
 			exit.transform.parent = null;
 			exit.relPos = new Vector2(0.15f, 0.85f);
 			BoxCollider door = exit.gameObject.AddComponent<BoxCollider>();
 			door.isTrigger = true;
 			door.size = new Vector3(1f, 1f, 100f);
 			exit.gameObject.AddComponent<ActivateLevel>().levelToLoad = MainMenuScene.Name;
-			MoveableButton hero = MenuOptions.Element<MoveableButton>(g, "Hero", "Hero", 0f, 0.3f);
+			MoveableButton hero = SceneKit.Element<MoveableButton>(g, "Hero", "Hero", 0f, 0.3f);
 			hero.transform.parent = null;
 			hero.relPos = new Vector2(0.85f, 0.85f);
 			hero.guiLayer = -1;

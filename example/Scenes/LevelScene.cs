@@ -61,16 +61,27 @@ namespace Example
 		/// A blank particle effect prefab.
 		public static GameObject Effect(string name) { return EngineHost.Prefab(() => new GameObject(name, typeof(ParticleEmitter))); }
 
-		/// A blank model prefab: the model component, an Animation, a SkinnedMeshRenderer body and the hand bone.
-		public static GameObject Model<T>(string name, string material) where T : GameModel
+		/// A blank model prefab: the model component, an Animation, a SkinnedMeshRenderer body and the hand bone, then
+		/// what more adds.
+		public static GameObject Model<T>(string name, string material, System.Action<GameObject> more = null) where T : GameModel
 		{
 			return EngineHost.Prefab(() =>
 			{
 				GameObject go = new GameObject(name, typeof(T), typeof(Animation));
 				SceneKit.Obj("Body", go.transform).AddComponent<SkinnedMeshRenderer>().sharedMaterial = SceneKit.Blank(material);
 				SceneKit.Obj(GameModel.MOUNT_RIGHT_HAND, go.transform).transform.localPosition = new Vector3(0.4f, 1.1f, 0.3f);
+				if (more != null) more(go);
 				return go;
 			});
+		}
+
+		/// A health pickup of the given size; it expires after timeToLive seconds (0: never).
+		public static GameTriggerPickupHealth HealthPickup(string name, Vector3 pos, float size, float timeToLive)
+		{
+			GameTriggerPickupHealth health = Zone(name, pos, new Vector3(size, size, 1f)).AddComponent<GameTriggerPickupHealth>();
+			health.timeToLive = timeToLive;
+			health.pickupEffect = Effect("FxPickup");
+			return health;
 		}
 
 		// ---- resources ----
@@ -90,14 +101,6 @@ namespace Example
 				p.prefabDeathEffect = Effect("FxDeath");
 				return go;
 			});
-			foreach (string c in new[] { "warrior", "elf", "wizard" })
-				foreach (string o in c == "warrior" ? new[] { "Basic", "Spartan", "Gladiator", "Barbarian", "Knight", "Drunkard" }
-					: c == "elf" ? new[] { "Basic", "Ninja", "Prince", "Bathrobe", "Hippie", "Christmas" }
-					: new[] { "Basic", "Priest", "Dreadmage", "Hermit", "Hobo", "Jedi" })
-				{
-					string m = c + o;
-					EngineHost.RegisterResource("Outfits/" + m, () => SceneKit.Blank(m));
-				}
 			Icon("gui/iconWeaponWheel", "WeaponSelect");
 			Icon("gui/iconCharacterWheel", "CharacterSelect");
 		}
@@ -319,9 +322,7 @@ namespace Example
 			spikes.returnAfterTrigger = false;
 			spikes.damageMin = spikes.damageMax = 2;
 			Zone("FirePit", new Vector3(10f, 0.25f, 0f), new Vector3(1.5f, 0.5f, 2f)).AddComponent<GameTriggerFire>().affectEnemiesOnly = false;
-			GameTriggerPickupHealth health = Zone("HealthPickup", new Vector3(13f, 0.5f, 0f), new Vector3(0.8f, 0.8f, 1f)).AddComponent<GameTriggerPickupHealth>();
-			health.timeToLive = 0f;
-			health.pickupEffect = Effect("FxPickup");
+			HealthPickup("HealthPickup", new Vector3(13f, 0.5f, 0f), 0.8f, 0f);
 
 			Zone("Ladder", new Vector3(18f, 4f, 0f), new Vector3(1.5f, 8f, 2f)).AddComponent<TriggerClimbable>();
 			Solid("LadderTop", new Vector3(20.5f, 7.75f, 0f), new Vector3(3f, 0.5f, 4f));

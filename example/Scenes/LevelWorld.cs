@@ -87,12 +87,7 @@ namespace Example
 			SceneKit.Obj("ChestLid", chest.transform).AddComponent<MeshRenderer>().material = SceneKit.Blank("ChestLid");
 			SceneKit.Obj("ChestSparkle", chest.transform).AddComponent<ParticleEmitter>().emit = false;
 
-			foreach (float x in new[] { 212f, 234f })
-			{
-				GameTriggerPickupHealth health = LevelScene.Zone("HealthPickup" + x, new Vector3(x, 0.5f, 0f), new Vector3(0.8f, 0.8f, 1f)).AddComponent<GameTriggerPickupHealth>();
-				health.timeToLive = 0f;
-				health.pickupEffect = LevelScene.Effect("FxPickup");
-			}
+			foreach (float x in new[] { 212f, 234f }) LevelScene.HealthPickup("HealthPickup" + x, new Vector3(x, 0.5f, 0f), 0.8f, 0f);
 		}
 
 		static GameTriggerPickupCoin Coin(GameObject go, float timeToLive)
@@ -125,10 +120,8 @@ namespace Example
 			GameObject coin = EngineHost.Prefab(() => Coin(LevelScene.Zone("CoinDrop", Vector3.zero, new Vector3(0.6f, 0.6f, 1f)), 5f).gameObject);
 			GameObject health = EngineHost.Prefab(() =>
 			{
-				GameTriggerPickupHealth h = LevelScene.Zone("HealthDrop", Vector3.zero, new Vector3(0.6f, 0.6f, 1f)).AddComponent<GameTriggerPickupHealth>();
-				h.timeToLive = 5f;
+				GameTriggerPickupHealth h = LevelScene.HealthPickup("HealthDrop", Vector3.zero, 0.6f, 5f);
 				h.healthAmount = 20;
-				h.pickupEffect = LevelScene.Effect("FxPickup");
 				return h.gameObject;
 			});
 			return new[] { coin, health };
@@ -217,17 +210,13 @@ namespace Example
 
 		static GameObject NpcModel(string name, bool plantBone)
 		{
-			return EngineHost.Prefab(() =>
+			return LevelScene.Model<GameModelNpc>(name + "Model", name, go =>
 			{
-				GameObject go = new GameObject(name + "Model", typeof(GameModelNpc), typeof(Animation));
-				SceneKit.Obj("Body", go.transform).AddComponent<SkinnedMeshRenderer>().sharedMaterial = SceneKit.Blank(name);
-				SceneKit.Obj(GameModel.MOUNT_RIGHT_HAND, go.transform).transform.localPosition = new Vector3(0.4f, 1.1f, 0.3f);
 				GameObject head = LevelScene.Box<BoxCollider>("HitZoneHead", Vector3.zero, new Vector3(0.6f, 0.6f, 0.6f), EtGameMgr.LAYER_ENEMY, true);
 				head.transform.parent = go.transform;
 				head.transform.localPosition = new Vector3(0f, 2.2f, 0f);
 				head.AddComponent<HitZone>();
 				if (plantBone) SceneKit.Obj("plant_bone", go.transform);
-				return go;
 			});
 		}
 
@@ -387,7 +376,7 @@ namespace Example
 			sparkle.isEnabled = false;
 			sparkle.myObject = SceneKit.Obj("ChestsParticle");
 			sparkle.myObject.AddComponent<ParticleEmitter>();
-			SimplePushButton ok = ShopScene.TopButton("BtnOK", "OK", tag, 0.5f, 0.8f);
+			SimplePushButton ok = SceneKit.Element<SimplePushButton>(null, "BtnOK", "OK", 0.5f, 0.8f, tag);
 			ok.gameObject.AddComponent<BtnLoadScene>();
 
 			LevelCompleteGui gui = new GameObject("LevelCompleteGui", typeof(AudioSource)).AddComponent<LevelCompleteGui>();

@@ -16,7 +16,7 @@ namespace Example
 			On<BtnLoadLevel>(SceneKit.Button(main, "BtnGuiButtons", "Buttons", null, -0.33f, -0.1f)).levelName = ButtonsScene.Name;
 
 			SimpleGUIContainer options = SceneKit.Group("GuiOptions", false);
-			Element<BtnGameOption>(options, "BtnDifficulty", "", 0f, -0.3f).gameVarKey = GameConfig.VAR_DIFFICULTY;
+			SceneKit.Element<BtnGameOption>(options, "BtnDifficulty", "", 0f, -0.3f).gameVarKey = GameConfig.VAR_DIFFICULTY;
 			MusicButton(options, "BtnMusicDown", "Music -", -0.1f, -0.33f);
 			MusicButton(options, "BtnMusicUp", "Music +", 0.1f, 0.33f);
 			SimplePushButton apply = SceneKit.Button(options, "BtnApplyOptions", "Apply", null, 0f, 0f);
@@ -29,7 +29,7 @@ namespace Example
 			SceneKit.Obj("EvertalesDebug").AddComponent<EvertalesDebug>().showDebugGui = true;
 		}
 
-		/// The scene's music: an AudioSource with a MusicMgr (one per scene).
+		/// The scene's music: an AudioSource with a MusicMgr (it fades when a chapter begins or plays), unless the scene has one.
 		public static void Music()
 		{
 			if (Object.FindObjectOfType(typeof(MusicMgr)) == null) SceneKit.Obj("Music").AddComponent<AudioSource>().gameObject.AddComponent<MusicMgr>();
@@ -37,19 +37,6 @@ namespace Example
 
 		/// Adds a handler to the button's object.
 		public static T On<T>(SimpleGUIElement button) where T : SimpleEventHandler { return button.gameObject.AddComponent<T>(); }
-
-		/// A quad element of type T under parent, placed and labelled like SceneKit.Button.
-		public static T Element<T>(SimpleGUIElement parent, string name, string label, float x, float y) where T : SimpleQuad
-		{
-			T b = SceneKit.Obj(name, parent.transform, parent.tag).AddComponent<T>();
-			b.relPos = new Vector2(x, y);
-			b.isEnabled = parent.isEnabled;
-			b.mat = SceneKit.Blank(name);
-			b.size = new Vector2(0.3f, 0.1f);
-			b.sizeIsScreenRel = true;
-			SceneKit.Text(b.transform, name + "Label", label, 0f, 0f, parent.tag, b.isEnabled);
-			return b;
-		}
 
 		/// Changes the stored music volume by amount, then applies it.
 		static void MusicButton(SimpleGUIElement parent, string name, string label, float amount, float x)

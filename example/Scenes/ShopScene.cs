@@ -1,5 +1,5 @@
 // The Shop: CharacterCycle with the three character models, the weapon and outfit panels, the coin message, and
-// HandleIAP with its status and buy-coins groups; the outfit materials it loads from Resources are blank.
+// HandleIAP with its status and buy-coins groups; the outfit materials it and the player load from Resources are blank.
 using UnityEngine;
 
 namespace Example
@@ -33,7 +33,7 @@ namespace Example
 			SceneKit.MainCamera(null);
 			SceneKit.Obj("SimpleGUI").AddComponent<SimpleGUI>();
 			SceneKit.Obj("ObjectPoolMgr").AddComponent<ObjectPoolMgr>();
-			Music();
+			MenuOptions.Music();
 			SceneKit.Text(null, "TxtAchievement", "", 0.5f, 0.1f, "GuiAchievement", false);
 			IconConfigMgr icons = SceneKit.Obj("IconConfigMgr").AddComponent<IconConfigMgr>();
 			icons.iconMaterial = SceneKit.Blank("icons");
@@ -118,26 +118,6 @@ namespace Example
 		{
 			SimplePushButton b = SceneKit.Button(parent, name, label, data1, x, y);
 			b.objHandler = handler;
-			return b;
-		}
-
-		/// The scene's music (MusicMgr fades it when a chapter begins or plays), unless the scene has one.
-		public static void Music()
-		{
-			if (Object.FindObjectOfType(typeof(MusicMgr)) == null)
-				new GameObject("Music", typeof(AudioSource), typeof(MusicMgr));
-		}
-
-		/// A top-level push button (relPos from the upper left) with a label, tagged for its group.
-		public static SimplePushButton TopButton(string name, string label, string tag, float x, float y)
-		{
-			SimplePushButton b = SceneKit.Obj(name, null, tag).AddComponent<SimplePushButton>();
-			b.relPos = new Vector2(x, y);
-			b.isEnabled = false;
-			b.mat = SceneKit.Blank(name);
-			b.size = new Vector2(0.3f, 0.1f);
-			b.sizeIsScreenRel = true;
-			SceneKit.Text(b.transform, name + "Label", label, 0f, 0f, tag, false);
 			return b;
 		}
 	}
