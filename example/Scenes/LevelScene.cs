@@ -340,7 +340,7 @@ namespace Example
 			GameObject grab = Zone("GrabHandle", new Vector3(48f, 3f, 0f), new Vector3(1f, 1f, 2f));
 			grab.transform.parent = mover.transform;
 			grab.AddComponent<GameTriggerWorldGrab>();
-			Zone("GrabRelease", new Vector3(54f, 2.75f, 0f), new Vector3(1f, 1f, 2f)).AddComponent<AudioSource>().gameObject.AddComponent<CutSceneBoulders>();
+			Zone("GrabRelease", new Vector3(54f, 3.9f, 0f), new Vector3(1.4f, 3.3f, 2f)).AddComponent<AudioSource>().gameObject.AddComponent<CutSceneBoulders>();
 
 			GameObject box = Solid("BreakableCrate", new Vector3(60f, 0.5f, 0f), new Vector3(1f, 1f, 1f), EtGameMgr.LAYER_BREAKABLE);
 			box.AddComponent<Breakable>().prefabDisperseEffect = Effect("FxDust");
