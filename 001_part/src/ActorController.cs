@@ -88,6 +88,7 @@ public class ActorController : GameBehaviour, SimpleAI.Navigation.IPathAgent
         // Removes any previous query before asking again, so at most one request per agent is
         // pending.
         m_pathManager.RemoveRequest(m_query);
+        m_query = null;
     }
 	
     public bool RequestPath(SimpleAI.Navigation.PathPlanParams pathPlanParams)

@@ -7,6 +7,7 @@ public class ActorWeaponMeleeRadial: ActorWeaponMelee
     void Awake()
     {
         myTransform = transform;
+        trail = GetComponentInChildren<TrailRenderer>();
     }
 
     /// <summary>

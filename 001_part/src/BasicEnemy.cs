@@ -184,7 +184,7 @@ public class BasicEnemy : ActorController
 			if (this.isCharging())
 			{
 				// are we in range?
-				if (this.m_actorNpc.isInRangePosition(this.targetActor.myTransform.position, this.m_actorNpc.getCurrentWeapon().getWeaponRange()))
+				if (this.m_actorNpc.getCurrentWeapon() != null && this.m_actorNpc.isInRangePosition(this.targetActor.myTransform.position, this.m_actorNpc.getCurrentWeapon().getWeaponRange()))
 				{
 					this.m_actorNpc.onAttack();
 				}
@@ -197,7 +197,7 @@ public class BasicEnemy : ActorController
 			else
 			{
 				// are we in range?
-				if (this.m_actorNpc.isInRangePosition(this.targetActor.myTransform.position, this.m_actorNpc.getCurrentWeapon().weaponRange))
+				if (this.m_actorNpc.getCurrentWeapon() != null && this.m_actorNpc.isInRangePosition(this.targetActor.myTransform.position, this.m_actorNpc.getCurrentWeapon().weaponRange))
 				{
 					if (this.m_actorNpc.timerAttack.isReady())
 					{

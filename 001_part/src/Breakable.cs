@@ -80,9 +80,9 @@ public class Breakable : MonoBehaviour
 		if (itemDrops.Length < 1)
 			return;
 		
-		// Range(0,100) gives 0 to 99; with dropPercent 50 a drop happens for 0 to 50, 51 chances
+		// Range(0,100) gives 0 to 99; with dropPercent 50 a drop happens for 0 to 49, 50 chances
 		// in 100.
-		if (UnityEngine.Random.Range(0, 100) > dropPercent)
+		if (UnityEngine.Random.Range(0, 100) >= dropPercent)
 			return;
 			
 		// spawn an object

@@ -75,6 +75,7 @@ public class BreakawayPlatform : GameBehaviour
 
 	public override void onGameReset()
 	{
+		base.StopAllCoroutines();
 		this.hasTriggered = false;
 		for (int i = 0; i < (int) this.tBreakAway.Length; i++)
 		{

@@ -76,9 +76,9 @@ public class EnemyWave : MonoBehaviour
 			{
 				yield break;
 			}
-			// Integer Range excludes its maximum, so the default of 1 and 1 gives 1, and
-			// maxSpawnsPerInterval itself is never picked when it is higher.
-			int count = UnityEngine.Random.Range(this.minSpawnsPerInterval, this.maxSpawnsPerInterval);
+			// Integer Range excludes its maximum, so one is added to reach maxSpawnsPerInterval; the
+			// default of 1 and 1 gives 1.
+			int count = UnityEngine.Random.Range(this.minSpawnsPerInterval, this.maxSpawnsPerInterval + 1);
 			for (int i = 0; i < count; i++)
 			{
 				this.spawn();

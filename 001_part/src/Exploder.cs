@@ -52,7 +52,9 @@ public class Exploder : GameBehaviour
 		
 	public void explode()
 		{
-		// Every call pushes the pieces again; this flag does not guard against repeats.
+		// Only the first call after a reset pushes the pieces.
+		if (hasExploded)
+			return;
 		hasExploded					= true;
 		for (int i = 0; i < children.Length; i++)
 			{		

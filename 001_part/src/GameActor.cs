@@ -488,9 +488,9 @@ public class GameActor : Actor
 		applyForce(-myTransform.forward, knockbackPower); 
 	} 
 	
-	protected bool checkKnockdown(ActorWeapon weapon) 
+	protected virtual bool checkKnockdown(ActorWeapon weapon) 
 	{ 
-		// Always false here, so the knockdown branch of onHit never runs from this class.
+		// Always false here; a subclass that knocks down overrides it.
 		return false; //handled in subclass 
 	} 
 		

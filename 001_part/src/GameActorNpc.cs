@@ -195,9 +195,9 @@ public class GameActorNpc : GameActor {
 			return;
 		}
 
-		// Range(0,100) gives 0 to 99, so a value of 50 drops on 0 to 50, about 51 percent; 0 still
-		// drops 1 percent of the time, and 100 always drops.
-		if (Random.Range(0, 100) > dropPercent) {
+		// Range(0,100) gives 0 to 99, so a value of 50 drops on 0 to 49, 50 percent; 0 never
+		// drops, and 100 always drops.
+		if (Random.Range(0, 100) >= dropPercent) {
 			return;
 		}
 		
@@ -268,7 +268,7 @@ public class GameActorNpc : GameActor {
 ////// WEAPONS //////////////////////////////////////////////////////////
 	
 	public void findWeapons() {
-		// With no child weapons the array is empty and selectWeapon's random index fails.
+		// With no child weapons the array is empty and selectWeapon gives no weapon.
 		weapons = GetComponentsInChildren<ActorWeapon>();
 		print("found: " + weapons.Length + " weapons");
 		currentWeapon = selectWeapon();
@@ -276,6 +276,9 @@ public class GameActorNpc : GameActor {
 	}
 	
 	protected ActorWeapon selectWeapon() {
+		if (weapons.Length < 1) {
+			return null;
+		}
 		return weapons[Random.Range(0, weapons.Length)];
 	}
 	

@@ -345,19 +345,20 @@ public class GameActorPlayerLocal : GameActorPlayer {
 		Shader originalShader = gameModel.getSkinnedMeshRenderer().material.shader;
 		gameModel.getSkinnedMeshRenderer().material.shader = gameModel.getTransparentShader();
 		
-		// Expects the current weapon to have a renderer, which is faded together with the body.
-		Renderer rendWeapon = currentWeapon.GetComponentInChildren<Renderer>();
-		Shader originalWeaponShader = rendWeapon.material.shader;
+		// A current weapon is expected to have a renderer, which is faded together with the body;
+		// with no weapon only the body fades.
+		Renderer rendWeapon = currentWeapon != null ? currentWeapon.GetComponentInChildren<Renderer>() : null;
+		Shader originalWeaponShader = rendWeapon != null ? rendWeapon.material.shader : null;
 		Color originalWeaponColor = Color.white;
-		if (rendWeapon.material.HasProperty("_MainColor")) {
+		if (rendWeapon != null && rendWeapon.material.HasProperty("_Color")) {
 			originalWeaponColor = rendWeapon.material.color;
 		}
-		rendWeapon.material.shader = gameModel.getTransparentShader();
+		if (rendWeapon != null) rendWeapon.material.shader = gameModel.getTransparentShader();
 		
 		while (timeLast < timeFade) {
 			timeLast += Time.deltaTime; 
 			gameModel.getSkinnedMeshRenderer().material.color = new Color(1, 1, 1, 1f - (timeLast / timeFade));
-			rendWeapon.material.color = new Color(1, 1, 1, 1f - (timeLast / timeFade));
+			if (rendWeapon != null) rendWeapon.material.color = new Color(1, 1, 1, 1f - (timeLast / timeFade));
 			yield return null;
 		}
 		
@@ -371,14 +372,16 @@ public class GameActorPlayerLocal : GameActorPlayer {
 		while (timeLast < timeFade) {
 			timeLast += Time.deltaTime; 
 			gameModel.getSkinnedMeshRenderer().material.color = new Color(1, 1, 1, timeLast / timeFade);
-			rendWeapon.material.color = new Color(1, 1, 1, timeLast / timeFade);
+			if (rendWeapon != null) rendWeapon.material.color = new Color(1, 1, 1, timeLast / timeFade);
 			yield return null;
 		}
 		
 		gameModel.getSkinnedMeshRenderer().material.shader = originalShader;				
 		gameModel.getSkinnedMeshRenderer().material.color = gameModel.getOriginalColor();
-		rendWeapon.material.shader = originalWeaponShader;
-		rendWeapon.material.color = originalWeaponColor;
+		if (rendWeapon != null) {
+			rendWeapon.material.shader = originalWeaponShader;
+			rendWeapon.material.color = originalWeaponColor;
+		}
     }
     
     protected void fixColor() {

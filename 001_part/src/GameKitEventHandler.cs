@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Only logs GameKit peer events. It subscribes in Start and unsubscribes in OnDisable.
+/// Only logs GameKit peer events. It subscribes in OnEnable and unsubscribes in OnDisable.
 /// </summary>
 public class GameKitEventHandler : MonoBehaviour {
 
@@ -14,10 +14,9 @@ public class GameKitEventHandler : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// If the component is disabled and then re-enabled, Start does not run again, so the handlers
-	/// stay unsubscribed after that.
+	/// Runs again each time the component is re-enabled, so the handlers come back.
 	/// </summary>
-	void Start () {
+	void OnEnable () {
 		GameKitManager.peerConnected += onPeerConnected;
 		GameKitManager.peerDisconnected += onPeerDisconnected;
 		GameKitManager.peerBecameAvailable += onPeerBecameAvailable;

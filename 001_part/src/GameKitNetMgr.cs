@@ -76,13 +76,13 @@ public class GameKitNetMgr : NetMgr {
 	}
 	
 	/// <summary>
-	/// The first byte of every message is its type. It is read off here, so the handler gets a
-	/// stream positioned at the payload.
+	/// The first byte of every message is its type. The stream is handed on from its start, as the
+	/// GameMsgUtil unpack methods read the type byte first.
 	/// </summary>
 	public static void receivedRawBytes( byte[] bytes )
 	{
 		GameKitByteStreamIn msgIn = new GameKitByteStreamIn (bytes);
-		NetMgr.instance.myStreamInHandler.Invoke(msgIn.readByte(), msgIn);
+		NetMgr.instance.myStreamInHandler.Invoke(bytes[0], msgIn);
 	}
 	
 	/// <summary>
@@ -125,9 +125,9 @@ public class GameKitNetMgr : NetMgr {
 	}
 	
 	public override void sendOutStream (ByteStreamOut msgOut, bool reliable) {
-		// The receiving object and method are named by string. Renaming either stops incoming
-		// messages from being delivered.
-		GameKitBinding.sendRawMessageToAllPeers("GameKitTestObject", "receivedRawBytes", msgOut.getBytes(), reliable);
+		// The receiving object and method are named by string: this manager names its object after
+		// its class. Renaming either stops incoming messages from being delivered.
+		GameKitBinding.sendRawMessageToAllPeers("GameKitNetMgr", "receivedRawBytes", msgOut.getBytes(), reliable);
 	}
 	
 	public override void disconnect () {

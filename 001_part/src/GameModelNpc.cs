@@ -91,6 +91,10 @@ public class GameModelNpc : GameModel
 	}
 
 	private void LateUpdate() {
+		// LateUpdate can run before init assigns the actor.
+		if (actor == null) {
+			return;
+		}
 		// Checks run in priority order: rising, then falling, then walk, charge, idle.
 		if (actor.moveY > 0.1f) {
 			queueAnimation(ANIM_JUMP);

@@ -125,15 +125,15 @@ public class GameTriggerDamageAdvanced : MonoBehaviour {
 		}
 		
 		GameActor actor = other.gameObject.GetComponent<GameActor>();
-		// The integer overload of Random.Range excludes the upper bound, so with 10 and 10 the
-		// damage is always 10.
-		int dmg = UnityEngine.Random.Range(damageMin, damageMax);
+		// The integer overload of Random.Range excludes the upper bound, so one is added to reach
+		// damageMax; with 10 and 10 the damage is always 10.
+		int dmg = UnityEngine.Random.Range(damageMin, damageMax + 1);
 		// Damage is passed as a negative amount; positive amounts heal, as the health pickup uses.
 		actor.applyDamage(-dmg);
 		actor.applyForce(-actor.myTransform.forward, knockback);
 		actor.doFlash();
 		actor.gameModel.queueAnimation(GameModel.ANIM_HIT);
-		if (actor.isDead())
+		if (!actor.isDead())
 		{
 			actor.audio.clip = SoundPoolMgr.instance.getSoundPoolCombatTarget(actor.combatTargetPoolId).getClip(SoundPoolCombatTarget.EventId.HIT);
 			actor.audio.Play();

@@ -81,8 +81,9 @@ public class GameTriggerFire : MonoBehaviour {
 			actor = hitZone.getActor(); 
 		}
 		
-		// The integer overload excludes damageMax, so 10 and 10 always yields 10.
-		int dmg = UnityEngine.Random.Range(damageMin, damageMax);
+		// The integer overload excludes its upper bound, so one is added to reach damageMax; 10 and
+		// 10 always yields 10.
+		int dmg = UnityEngine.Random.Range(damageMin, damageMax + 1);
 		actor.applyDamage(-dmg);
 		actor.applyForce(-actor.myTransform.forward, knockback);
 		actor.doFlash();

@@ -22,10 +22,9 @@ public class Logger
      */
     public Logger(string filePath)
     {
-        // An existing file under maxFileSize (2 MiB) is opened with Truncate; otherwise
-        // OpenOrCreate opens it and writing starts at its beginning.
+        // An existing file under maxFileSize (2 MiB) is appended to; otherwise it is started anew.
         var lFileMode = File.Exists(filePath) && new FileInfo(filePath).Length < maxFileSize ?
-            FileMode.Truncate : FileMode.OpenOrCreate;
+            FileMode.Append : FileMode.Create;
         // FileShare.ReadWrite lets other processes read the log while it stays open.
         stream = new FileStream(filePath, lFileMode, FileAccess.Write, FileShare.ReadWrite);
         writer = new StreamWriter(stream);

@@ -23,7 +23,7 @@ public class PathFinder
 			{
 				return Application.dataPath + "/../../Library/Preferences";
 			}
-			return "/Users/jdoe/Library/Preferences";
+			return System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "/Library/Preferences";
 		}	
 	}
 		

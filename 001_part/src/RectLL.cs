@@ -153,7 +153,7 @@ public class RectLL
             bottom = pos1.y;
 
         //expand up/right if r goes over me
-        Vector2 posMyUpperRight = getUpperRight();
+        Vector2 posMyUpperRight = new Vector2(right, top);
         if (pos2.x > posMyUpperRight.x)
             right = pos2.x;
 

@@ -86,6 +86,12 @@ public class SimpleCheckButton : SimpleButton
 
     public void updateCheck()
     {
+        // The stored variable is read again, so buttons sharing it show its current value.
+        if (isValidGameVar)
+        {
+            isChecked = GameVarMgr.getBool(gameVarKey);
+        }
+
         // invert flips only the image, not the stored value.
         bool behavior = isChecked;
 

@@ -195,14 +195,14 @@ public class SimpleGUI : MonoBehaviour
 		for ( TextStyle style = TextStyle.TextStyle1; style <= TextStyle.TextStyle7; style++ )
 		{
 			string screenType = "LowRez";
-			// Any width above 500 picks HighRez.
-			if ( Screen.width > 500 )
-			{
-				screenType = "HighRez";	
-			}
-			else if ( Screen.width > 1400 )
+			// A width above 1400 picks VeryHighRez, any other above 500 HighRez.
+			if ( Screen.width > 1400 )
 			{
 				screenType = "VeryHighRez";	
+			}
+			else if ( Screen.width > 500 )
+			{
+				screenType = "HighRez";	
 			}
 			
 			// TextStyle3 on a high-resolution screen gives "Framework/Prefabs/TextStyle3HighRez".

@@ -37,7 +37,7 @@ public class SimplePushButtonBook : SimpleButton {
 		
 		SimpleEventHandler[] handlers2 = gameObject.GetComponents<SimpleEventHandler>();
 		foreach (SimpleEventHandler handler in handlers2) btnHandlers.Add(handler);
-		if (btnHandlers == null) print("Warning: Button handler is null for Button: " + gameObject.name);
+		if (btnHandlers.Count == 0) print("Warning: Button handler is null for Button: " + gameObject.name);
 		
 		btnState = ButtonState.BTN_DEACTIVATED;
 				

@@ -44,8 +44,7 @@ public class SlicedQuad : SimpleQuad
 		Vector2 topCorner = uvLL+uvSize;
 		Vector2 sliceCorner = new Vector2(uvLL.x, topCorner.y);
 		
-		// Quad 0 is the corner, so vertices 0 and 2 are the corner's. The rectangle computed from
-		// them covers only that corner, not the whole panel.
+		// Quad 0 is the corner and quad 2 the centre, so the panel runs from vertex 0 to vertex 10.
 		addQuad(uvLL, uvLL+slice, ll, ll+slice);
 		addQuad(new Vector2(uvLL.x, uvLL.y+borderSlicePercent), new Vector2(sliceCorner.x+borderSlicePercent, sliceCorner.y-borderSlicePercent), 
 				new Vector2(ll.x, ll.y+borderSlicePercent), new Vector2(ll.x+borderSlicePercent, ur.y-borderSlicePercent));
@@ -62,7 +61,7 @@ public class SlicedQuad : SimpleQuad
 		screenLL = (Vector2)myCam.WorldToScreenPoint(myTransform.TransformPoint(myVertices[0]));	
 		
 		//*********** WARNING!.....this will work incorrectly if you rotate the textureMesh
-		screenUR = (Vector2)myCam.WorldToScreenPoint(myTransform.TransformPoint(myVertices[2]));		
+		screenUR = (Vector2)myCam.WorldToScreenPoint(myTransform.TransformPoint(myVertices[10]));		
 		r.Set(screenLL.x, screenLL.y, screenUR.x-screenLL.x, screenUR.y-screenLL.y);
 		
 	}

@@ -100,6 +100,8 @@ public class SoundPoolMgr : MonoBehaviour {
         GameObject objNew = (GameObject)GameObject.Instantiate( Resources.Load( SoundPoolCombatTarget.getPoolPrefabName( srcPoolId ) ) as GameObject ) as GameObject;
         srcPool = objNew.GetComponent<SoundPoolCombatTarget>();
 
+        registerCombatTarget( srcPoolId, srcPool ); // we register it so we don't have to create it again later.
+
         print( "created sound pool: " + objNew.name );
 
         return srcPool;

@@ -73,6 +73,7 @@ public class SwipeCommand : SimpleGUIElement
     {
         posActivated = pos;
         jumpDone = false;
+        listPoints.Clear();
         return true;
     }
 

@@ -71,8 +71,7 @@ public class TaleInfo
 	
 	public bool hasChapterIndex( int index )
 	{
-		// Only the upper bound is checked; a negative index passes.
-		if ( index < getNumChapters() )
+		if ( index >= 0 && index < getNumChapters() )
 		{
 			return true;
 		}

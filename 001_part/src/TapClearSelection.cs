@@ -37,7 +37,7 @@ public class TapClearSelection : SimpleGUIElement {
 		}
 
 
-		if(btnHandlers==null)	{
+		if(btnHandlers.Count==0)	{
 			print ("Warning: Button handler is null for TapCapture: " + gameObject.name); }
 
 		// Bounds are fixed at init from the screen height then; e.g. minRelY 0.2 on a 1000 px

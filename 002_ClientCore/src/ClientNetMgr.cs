@@ -43,6 +43,10 @@ namespace ClientCore {
                         } else {
                             LogMessage("New status: " + s + " (" + reason + ") Remote hail hasn't arrived.");
                         }
+                        // A refused or dropped connection puts the session back to disconnected.
+                        if (s == NetConnectionStatus.Disconnected) {
+                            clientSession.disconnect();
+                        }
                         break;
                     case NetMessageType.DebugMessage:
                     case NetMessageType.VerboseDebugMessage:

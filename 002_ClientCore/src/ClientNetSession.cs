@@ -236,6 +236,7 @@ namespace ClientCore {
 
         public void disconnect() {
             clientNetMgr.disconnect();
+            state = STATE_DISCONNECTED;
         }
 
     }

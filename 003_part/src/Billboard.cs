@@ -19,7 +19,7 @@ public class Billboard : MonoBehaviour {
 	void Update () {
 		// Copies the camera's rotation every frame, but only while some camera renders this
 		// sprite.
-		if (isVisible)
+		if (isVisible && cameraTrans != null)
 			trans.rotation = cameraTrans.rotation;
 	}
 	

@@ -42,7 +42,7 @@ namespace Example
 			EnemyWave w = SceneKit.Obj(name).AddComponent<EnemyWave>();
 			w.maxSpawns = max;
 			w.minSpawnsPerInterval = perBurst;
-			w.maxSpawnsPerInterval = perBurst + 1;
+			w.maxSpawnsPerInterval = perBurst;
 			w.minInterval = 3f;
 			w.maxInterval = 4f;
 			w.tSpawnPositions = spawns;
