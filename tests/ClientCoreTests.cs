@@ -105,6 +105,19 @@ public class ClientCoreTests {
 			handler.authorizeStatus = null;
 			session.sendClientAuthorize("player", "password", "", "", "");
 			Assert.True(Pump(() => handler.authorizeStatus == 0, 10000, session));
+
+			// After a disconnect, or a dropped connection, the session connects again.
+			session.disconnect();
+			handler.connectStatus = null;
+			session.connectToServer("127.0.0.1", relay.Port, "pass");
+			Assert.True(Pump(() => handler.connectStatus == 0, 10000, session));
+			relay.Stop();
+			Pump(() => false, 500, session);
+			relay = new RelayServer();
+			relay.Start(0);
+			handler.connectStatus = null;
+			session.connectToServer("127.0.0.1", relay.Port, "pass");
+			Assert.True(Pump(() => handler.connectStatus == 0, 10000, session));
 		} finally {
 			session.disconnect();
 			relay.Stop();

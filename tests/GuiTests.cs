@@ -55,14 +55,19 @@ public class GuiTests {
 	public void TouchesReachButtonsCheckBoxesAndScreenGroups() {
 		SimplePushButton button = null;
 		CountingHandler handler = null;
-		SimpleCheckButton check = null;
+		SimpleCheckButton check = null, check2 = null;
 		SimpleQuad menu = null, hud = null;
+		SlicedQuad panel = null;
 		GameVarMgr.registerBool("GuiTestsSound", false);
 		LoadGui(() => {
 			button = Add<SimplePushButton>("Play", 0.5f, 0.5f, 2f);
 			handler = button.gameObject.AddComponent<CountingHandler>();
 			check = Add<SimpleCheckButton>("Sound", 0.1f, 0.1f, 1f);
 			check.gameVarKey = "GuiTestsSound";
+			check2 = Add<SimpleCheckButton>("Sound2", 0.3f, 0.1f, 1f);
+			check2.gameVarKey = "GuiTestsSound";
+			check.gameObject.AddComponent<SimpleCheckButtonNotify>().objCheckButtonNotify = new[] { check2.gameObject };
+			panel = Add<SlicedQuad>("Panel", 0.3f, 0.5f, 1f);
 			menu = Add<SimpleQuad>("Menu", 0.9f, 0.1f, 1f);
 			menu.gameObject.tag = "GuiMainMenu";
 			hud = Add<SimpleQuad>("Hud", 0.9f, 0.9f, 1f);
@@ -82,13 +87,20 @@ public class GuiTests {
 		Assert.Single(handler.elements);
 		Assert.Equal(SimpleButton.ButtonState.BTN_DEACTIVATED, button.btnState);
 
-		// the check box (centre 96,576) toggles its game var on each tap
+		// the check box (centre 96,576) toggles its game var on each tap; the one it notifies shows the var too
 		Touch(96f, 576f, TouchPhase.Began);
 		Touch(96f, 576f, TouchPhase.Ended);
 		Assert.True(GameVarMgr.getBool("GuiTestsSound"));
+		Assert.True(check2.isChecked);
 		Touch(96f, 576f, TouchPhase.Began);
 		Touch(96f, 576f, TouchPhase.Ended);
 		Assert.False(GameVarMgr.getBool("GuiTestsSound"));
+
+		// a sliced panel (one unit, 64 px, at 288,320) is hit beyond its corner; merged rectangles keep both
+		Assert.True(panel.isInBounds(new Vector2(300f, 330f), 0));
+		RectLL rect = new RectLL(10f, 10f, 20f, 20f);
+		rect.merge(new RectLL(0f, 0f, 25f, 25f));
+		Assert.Equal(new Vector2(30f, 30f), rect.getUpperRight());
 
 		SimpleGUI.instance.showOnlyElementsWithTag("GuiMainMenu");
 		Assert.True(menu.isEnabled && menu.getMeshRenderer().enabled);

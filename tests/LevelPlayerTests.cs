@@ -126,6 +126,11 @@ public class LevelPlayerTests {
 
 		Drag(700f, 250f, 0f, 120f);
 		Assert.True(player.moveY > 0f && player.jumpCount == 1);
+		// two short swipes, each under a jump's travel, do not add up to one
+		GameHost.Wait(1.5f);
+		Drag(700f, 250f, 0f, 30f);
+		Drag(700f, 250f, 0f, 30f);
+		Assert.Equal(0, player.jumpCount);
 		Assert.Empty(EngineHost.Errors);
 	}
 
@@ -318,6 +323,13 @@ public class LevelPlayerTests {
 		Put(pickup.transform.position - new Vector3(0f, 0.45f, 0f));
 		Assert.Equal(100, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
 		Assert.False(pickup.active);
+		// a blade's hit that does not kill plays the hit sound
+		Vector3 at = player.transform.position + new Vector3(0f, 30f, 0f);
+		GameTriggerDamageAdvanced blade = LevelScene.Zone("Blade", at, new Vector3(1f, 2f, 2f)).AddComponent<GameTriggerDamageAdvanced>();
+		blade.damageMin = blade.damageMax = 2;
+		Put(at - new Vector3(0f, 0.2f, 0f));
+		Assert.Equal(90, GameVarMgr.getInt(GameActorPlayerLocal.VAR_PLAYER_HEALTH_PERCENT));
+		Assert.True(player.audio.isPlaying && player.audio.clip.name.EndsWith("Hit"));
 
 		// back and forth through the fire until dead
 		while (!player.isDead()) {
@@ -334,6 +346,11 @@ public class LevelPlayerTests {
 		Assert.True(GameHost.Shown("GuiGame"));
 		GameHost.Wait(1.5f);
 		Assert.Equal(1f, player.gameModel.getSkinnedMeshRenderer().material.color.a);
+		// with no weapon in hand a death still ends in the respawn
+		player.setCurrentWeapon(null);
+		player.applyDamage(-1000);
+		GameHost.Wait(2.5f);
+		Assert.False(player.isDead());
 		Assert.Empty(EngineHost.Errors);
 	}
 

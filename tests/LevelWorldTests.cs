@@ -116,6 +116,15 @@ public class LevelWorldTests {
 		Transform shadow = GameObject.Find(bat.name + "/SpriteShadow").transform;
 		Assert.Equal(0.05f, shadow.position.y, 2);
 		Assert.Equal(bat.transform.position.x, shadow.position.x, 2);
+
+		// an enemy with no weapon wakes, charges and closes in; a model runs frames before its NPC sets it up
+		BasicEnemy clawless = LevelWorld.Enemy<BasicEnemy>("Clawless", player.transform.position + new Vector3(4f, 0f, 0f), SoundPoolCombatSource.PoolId.GOBLIN);
+		GameObject.Find("ClawlessClaw").transform.parent = null;
+		clawless.useCharge = true;
+		UnityEngine.Object.Instantiate(clawless.GetComponent<GameActorNpc>().prefabModel);
+		Assert.True(Until(() => Has("actorNpc: Clawless  does not have weapon"), 12f));
+		GameHost.Wait(0.5f);
+		Assert.True(clawless.transform.position.x < player.transform.position.x + 3f);
 		Assert.Empty(EngineHost.Errors);
 	}
 

@@ -202,7 +202,8 @@ public class NetworkGameTests {
 		Assert.Equal(GameKitScenes.Test, Application.loadedLevelName);
 		Assert.Empty(EngineHost.Errors);
 
-		// A device host: the GameKit manager in a server session; the raw message path ends in the host's handler.
+		// A device host: the GameKit manager in a server session; a raw message to the manager's object ends in the
+		// host's handler.
 		GameHost.Start(GameHost.NewDataFolder());
 		GameHost.Wait(0.5f);
 		GameHost.Tap("BtnMultiplayer");
@@ -213,7 +214,8 @@ public class NetworkGameTests {
 		Assert.Equal("Searching for other players . . .", GameConfig.instance.txtStatus.text);
 		ByteStreamOut msg = NetMgr.instance.createOutStream();
 		GameMsgUtil.packRemoteConfig(msg, "Archer");
-		GameKitTestObject.receivedRawBytes(msg.getBytes());
+		Assert.NotNull(GameObject.Find("GameKitNetMgr"));
+		GameKitNetMgr.receivedRawBytes(msg.getBytes());
 		Assert.Equal("Archer", GameConfig.instance.characterOther);
 		Assert.True(GameConfig.instance.readyToLoad);
 		Assert.Empty(EngineHost.Errors);

@@ -15,8 +15,8 @@ public class GameKitReceiver : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unlike GameKitNetMgr.receivedRawBytes, this passes bytes[0] as the type without advancing
-	/// the stream, so the handler's first read returns the type byte again. An empty array throws.
+	/// Like GameKitNetMgr.receivedRawBytes, this passes bytes[0] as the type without advancing the
+	/// stream, so the handler's first read returns the type byte again. An empty array throws.
 	/// </summary>
 	public static void receivedRawBytes( byte[] bytes )
 	{
